@@ -1,0 +1,69 @@
+using System;
+using UnityEngine;
+
+public class DoodlePreferences
+{
+	public const long DAY = 10000L * 1000L * 60L * 60L * 24L;
+	
+	public static bool isFirstOpen;
+	
+	private static long timeOnSale;
+	
+	private static int OnSaleBuyCount;
+	
+	private static bool initiliazed = false;
+
+	public static long GetTimeOnSaleLeft()
+	{
+		return (timeOnSale - DateTime.Now.Ticks) / (10000L * 1000L);
+	}
+
+	public static void init()
+	{
+		if (initiliazed)
+		{
+			return;
+		}
+		initiliazed = true;
+		isFirstOpen = PlayerPrefs.GetInt("firstOpen", 1) == 1;
+		if (isFirstOpen)
+		{
+			timeOnSale = DateTime.Now.Ticks + 2 * DAY;
+			PlayerPrefs.SetString("timeOnSale", timeOnSale.ToString());
+			PlayerPrefs.SetInt("firstOpen", 0);
+		}
+		else
+		{
+			try
+			{
+				timeOnSale = long.Parse(PlayerPrefs.GetString("timeOnSale"));
+			}
+			catch (Exception e)
+			{
+				Debug.Log(e.StackTrace);
+				timeOnSale = DateTime.Now.Ticks + 2 * DAY;
+				PlayerPrefs.SetString("timeOnSale", timeOnSale.ToString());
+			}
+		}
+		OnSaleBuyCount = PlayerPrefs.GetInt("OnSaleBuyCount", 0);
+	}
+
+	public static int GetOnSaleBuyCount()
+	{
+		if (!initiliazed)
+		{
+			init();
+		}
+		return OnSaleBuyCount;
+	}
+
+	public static void SetOnSaleBuyCount(int count)
+	{
+		if (!initiliazed)
+		{
+			init();
+		}
+		OnSaleBuyCount = count;
+		PlayerPrefs.SetInt("OnSaleBuyCount", OnSaleBuyCount);
+	}
+}
