@@ -54,7 +54,7 @@ public class AdVedioCallBack : MonoBehaviour {
 		while(Time.realtimeSinceStartup < realTime){
 			yield return 0;
 		}
-		Evledex4Unity.Instance.ShowFullScreenAd(adNumber);
+		Adunion4Unity.Instance.ShowFullScreenAd(adNumber);
 		Debug.Log("+++ Show Delay Ad after " + waitTime + " seconds");
 	}
 
@@ -72,8 +72,8 @@ public class AdVedioCallBack : MonoBehaviour {
 	
 	public void LateUpdate() {
 		// Checked every frame, so opening the video runs on each frame the check holds.
-		if(Evledex4Unity.Instance.CheckInVideoIconArea()) {
-			Evledex4Unity.Instance.ShowVideoAd("14");
+		if(Adunion4Unity.Instance.CheckInVideoIconArea()) {
+			Adunion4Unity.Instance.ShowVideoAd("14");
 		}
 	}
 	public void ShowVideoIconDelay() {
@@ -86,6 +86,6 @@ public class AdVedioCallBack : MonoBehaviour {
 
 	IEnumerator Delay() {
 		yield return new WaitForSeconds(2f);
-		Evledex4Unity.Instance.ShowVideoIcon("diamond_icon");
+		Adunion4Unity.Instance.ShowVideoIcon("diamond_icon");
 	}
 }

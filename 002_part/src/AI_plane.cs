@@ -73,6 +73,7 @@ public class AI_plane:AIController
 		patrolpoint=m_transform.position;
 		playertra=plane_smothfollow.instance.plane_body;
 		playerbulletspeed=plane_smothfollow.instance.machinespeed;
+		machineshotspeed=playerbulletspeed;//AI子弹和玩家子弹一样快
 		curTargetPos=patrolpoint;
 		maincam=plane_smothfollow.instance.mainCam;
 

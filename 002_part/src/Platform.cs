@@ -464,7 +464,7 @@ public class Platform : MonoBehaviour
 
 	#endregion
 
-	void OnApplicationQuit()
+	public void OnApplicationQuit()
 	{
 		Destroy(gameObject);
 		_instance = null;

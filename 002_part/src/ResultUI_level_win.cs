@@ -395,6 +395,8 @@ public class ResultUI_level_win : MonoBehaviour {
 	}
 	
 	public void showrate(){
+		ratewi.alpha = 1;
+		animplay();
 	}
 	
 	public void OnClickrateyesBtn(GameObject btn){

@@ -1,0 +1,7 @@
+//特效种类
+public enum EFFECTTYPE
+{
+	youdaodan,
+	explosion,
+	hit
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+//一个特效：显示 showtime 秒后回到特效池
+public class Effectobj : MonoBehaviour
+{
+	public EFFECTTYPE type;
+	public float showtime=2f;
+
+	public void showeffect()
+	{
+		gameObject.SetActive(true);
+		CancelInvoke();
+		Invoke("hideeffect",showtime);
+	}
+
+	void hideeffect()
+	{
+		transform.parent=EffectPool.instance.transform;
+		gameObject.SetActive(false);
+	}
+}

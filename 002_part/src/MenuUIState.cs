@@ -1,0 +1,31 @@
+//菜单界面状态，MenuBackController 按它决定返回键关闭哪个界面
+public enum MenuUIState
+{
+	loading,
+	mainui,
+	garageui,
+	chargeui,
+	challengeui,
+	battleui,
+	levelui,
+	startui,
+	rewardui,
+	upgradeui,
+	confirm_buyplane,
+	confirm_unlocklevel,
+	showplaneui,
+	showpieceui,
+	showjunxian,
+	getpiece,
+	challinfo,
+	exitui,
+	bonusui,
+	optionui,
+	creditsui,
+	sale1,
+	sale2,
+	getreward,
+	boxinfo,
+	hitinfo,
+	guide
+}

@@ -1,0 +1,11 @@
+//看完视频的奖励：再发一次本局的金币和钻石
+public partial class ResultUITDM
+{
+	public void VideoCallBack_TDM()
+	{
+		Adunion4Unity.Instance.HiddenVideoIcon();
+		GamePlayerprefs.instance.add_money(coins);
+		GamePlayerprefs.instance.add_diamond(diamonds);
+		Adunion4Unity.Instance.ShowVideoRewardDlg(coins);
+	}
+}

@@ -1,0 +1,6 @@
+//提示框的种类
+public enum hitinfoid
+{
+	rank,
+	garageweapon
+}
