@@ -9,9 +9,10 @@ public class GameFlowTests
 {
 	static GameUIController UI { get { return GameUIController.instance; } }
 
-	// Starts a game through the example and waits out the loading screen.
+	// From the menu (which fills the player's plane), starts a game through the example and waits out the loading.
 	static void Play(string game)
 	{
+		TestWorld.Do("load 0");
 		TestWorld.Do("play " + game);
 		TestWorld.Do("wait 4");
 	}
@@ -25,13 +26,13 @@ public class GameFlowTests
 			if (ai.TypeIndex < FriendPool.indexbase)
 				ai.hurt(1000000, -1);
 		}
-		PlayerLoop.Frame();
+		TestWorld.Do("wait 0.1");
 	}
 
 	static void KillPlayer()
 	{
 		plane_smothfollow.instance.hurt(1000000, 0);
-		PlayerLoop.Frame();
+		TestWorld.Do("wait 0.1");
 	}
 
 	// Sets every plane's counts, then lets the match clock run out.
@@ -45,7 +46,12 @@ public class GameFlowTests
 		}
 		plane_smothfollow.instance.fightinfo.killnum_plane = playerkills;
 		clock.TimeCal = 0.01f;
-		PlayerLoop.Frame();
+		TestWorld.Do("wait 0.1");
+	}
+
+	static void Click(string name)
+	{
+		Assert.Null(TestWorld.Do("click " + name));
 	}
 
 	[Fact]
@@ -63,7 +69,7 @@ public class GameFlowTests
 		Assert.Equal("Engine", AudioController.instance.channels[2].clip.name);
 		Assert.True(UI.interui.activeSelf);
 		Assert.True(UI.mainui.activeSelf);
-		TestWorld.Do("click interui");
+		Click("interui");
 		Assert.False(UI.interui.activeSelf);
 		Assert.Equal(GameUIState.mainui, gamebackctl.instance.curstate);
 	}
@@ -93,11 +99,11 @@ public class GameFlowTests
 		Assert.Equal(100, PlayerPrefs.GetInt("exp"));
 		Assert.Equal(450, PlayerPrefs.GetInt("coin"));
 		Assert.Equal(1, PlayerPrefs.GetInt("piecenum6"));
-		Assert.Equal(30, PlayerPrefs.GetInt("biglevel0"));
+		Assert.Equal(1000030, PlayerPrefs.GetInt("biglevel0"));
 		Assert.Equal(2, PlayerPrefs.GetInt("curlevel"));
 		Assert.Equal(1f, win.ratewi.alpha);
-		TestWorld.Do("click rateclosebtn");
-		TestWorld.Do("click nextbtn");
+		Click("rateclosebtn");
+		Click("nextbtn");
 		Assert.Equal(BeginShow.level, MenuUIController.beginshow);
 		Assert.Equal(0, Application.loadedLevel);
 	}
@@ -114,7 +120,7 @@ public class GameFlowTests
 		Assert.Equal("80", lose.explabel.text);
 		Assert.Equal("200", lose.moneylabel.text);
 		Assert.Equal(80, PlayerPrefs.GetInt("exp"));
-		TestWorld.Do("click retrybtn");
+		Click("retrybtn");
 		Assert.Equal(25, PlayerPrefs.GetInt("energy"));
 		Assert.Equal(2, Application.loadedLevel);
 		TestWorld.Do("wait 0.1");
@@ -196,10 +202,10 @@ public class GameFlowTests
 		TestWorld.Do("wait 0.5");
 		Assert.True(UI.rankui.gameObject.activeSelf);
 		Assert.Equal("2.Airman", UI.rankui.rankflag.spriteName);
-		TestWorld.Do("click closebtn");
+		Click("closebtn");
 		TestWorld.Do("wait 3");
 		Assert.False(UI.rankui.gameObject.activeSelf);
-		TestWorld.Do("click getpiece0");
+		Click("getpiece0");
 		Assert.True(UI.pieceui.gameObject.activeSelf);
 		Assert.Equal("Fighter Piece", UI.pieceui.namelabel.text);
 		Assert.Equal(GameUIState.pieceui, gamebackctl.instance.curstate);
@@ -290,7 +296,7 @@ public class GameFlowTests
 		PlayerPrefs.SetInt("energy", 3);
 		Play("level 1");
 		KillPlayer();
-		TestWorld.Do("click retrybtn");
+		Click("retrybtn");
 		Assert.Equal(3, PlayerPrefs.GetInt("energy"));
 		Assert.Equal(BeginShow.level_energy, MenuUIController.beginshow);
 		Assert.Equal(0, Application.loadedLevel);

@@ -258,6 +258,17 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void M7_FinishedDailyTaskLightsTheRewardHintUntilANewDay()
+	{
+		Open(("daytask1", 3));
+		Assert.False(Lit("rewardbtn/hint"));
+		PlayerPrefs.SetInt("daytask1", 3);
+		TestWorld.Load(0);
+		Do("wait 0.5");
+		Assert.True(Lit("rewardbtn/hint"));
+	}
+
+	[Fact]
 	public void M8_PurchasesGrantTheirSkuAndTheStoreAnswersUnpaid()
 	{
 		Open();

@@ -66,6 +66,7 @@ public class WorldTests
 	{
 		Start();
 		TestWorld.Do("play level 0");
+		TestWorld.Do("wait 0.1");
 		Assert.True(GlobalInf.gamefirst);
 		BuildingAIController b = AIPool.instance.buildings.Single();
 		TestWorld.Do("wait 6");
@@ -79,7 +80,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void G10_CockpitSwaysNeedlesFollowAndDeathCameraReturns()
+	public void G10_CockpitSwaysByStickAndTiltNeedlesFollowDeathCameraReturns()
 	{
 		Start();
 		TestWorld.Do("play ffa 0");
@@ -93,6 +94,10 @@ public class WorldTests
 		Assert.True(Program.Find("speedgauge/tick4").GetComponent<UISprite>().enabled);
 		Assert.False(Program.Find("speedgauge/tick3").GetComponent<UISprite>().enabled);
 		TestWorld.Do("touch ended 100 320");
+		GlobalInf.PlaneCtrlType = GlobalInf.CtrlType.gravity;
+		TestWorld.Do("tilt 0.5 0");
+		TestWorld.Do("wait 2");
+		Assert.Equal(356f, rig.transform.localEulerAngles.x, 0);
 		Player.hurt(1000, 0);
 		TestWorld.Do("wait 1.5");
 		Assert.True(rig.isdied);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-//建筑上的武器：有目标时每隔 shotinterval 秒朝目标开一炮（机枪子弹或导弹）
+//建筑上的武器：有目标时每隔 shotinterval 秒朝目标开一炮（ismachinegun 只决定用哪种伤害）
 public class WeaponFight : MonoBehaviour
 {
 	public bool isfriendweapon;
@@ -34,26 +34,12 @@ public class WeaponFight : MonoBehaviour
 		}
 		shottime=0;
 		float speed=plane_smothfollow.instance.machinespeed;
-		if(ismachinegun)
-		{
-			bulletmove bullet=NPCbulletpool.instance.GetBullet();
-			bullet.transform.position=transform.position;
-			bullet.targetAI=null;
-			bullet.isplayerbullet=isfriendweapon;
-			bullet.movespeed=speed;
-			bullet.endpos=target_fri!=null?target_fri.CalcAimPos(transform.position,speed):plane_smothfollow.instance.playerAim(transform.position,speed);
-			bullet.shot(hurtdamage,penetrationVal,parent_num,false);
-		}
-		else
-		{
-			missilemove missile=NPCmissilepool.instance.GetMissile();
-			missile.transform.position=transform.position;
-			missile.transform.LookAt(fighttarget.position);
-			missile.targetAI=null;
-			missile.targetai_fri=target_fri;
-			missile.targetTra=fighttarget;
-			missile.isplayerbullet=isfriendweapon;
-			missile.shot(hurtdamage,penetrationVal,parent_num,0);
-		}
+		bulletmove bullet=NPCbulletpool.instance.GetBullet();
+		bullet.transform.position=transform.position;
+		bullet.targetAI=null;
+		bullet.isplayerbullet=isfriendweapon;
+		bullet.movespeed=speed;
+		bullet.endpos=target_fri!=null?target_fri.CalcAimPos(transform.position,speed):plane_smothfollow.instance.playerAim(transform.position,speed);
+		bullet.shot(hurtdamage,penetrationVal,parent_num,false);
 	}
 }
