@@ -55,6 +55,8 @@ public static class Program
 				PlayerLoop.Frame();
 				return null;
 			case "play":
+				if (MenuPlayerprefs.instance == null)
+					return "a game starts from the menu: load 0 first\n";
 				Scenes.Play((GlobalInf.GameMode)Enum.Parse(typeof(GlobalInf.GameMode), w[1]), w.Length > 2 ? int.Parse(w[2]) : 0);
 				PlayerLoop.Frame();
 				return null;

@@ -10,8 +10,8 @@ public static class Scenes
 		PlayerLoop.RegisterScene(2, GameScene.Build);
 	}
 
-	// What the menu's start screen sets before a game: the mode, the level or difficulty, the player's plane,
-	// then the game scene through MidLoading.
+	// What the menu's start screen sets before a game: the mode, the level or difficulty, the first game's guide,
+	// the player's plane, then the game scene through MidLoading. It starts from the menu.
 	public static void Play(GlobalInf.GameMode mode, int index)
 	{
 		GlobalInf.gamemode = mode;
@@ -19,15 +19,13 @@ public static class Scenes
 			GlobalInf.CurrentLevel = index;
 		else
 			GlobalInf.chanllenge_mode = index;
-		GlobalInf.isInternalInjury = mode == GlobalInf.GameMode.ffa;
-		GlobalInf.gamefirst = mode == GlobalInf.GameMode.level && index == 0 && PlayerPrefs.GetInt("levelfirst_start0", 1) == 1;
+		MenuPlayerprefs prefs = MenuPlayerprefs.instance;
+		GlobalInf.gamefirst = mode == GlobalInf.GameMode.level && index == 0 && prefs.getlevel_first(0) == 1;
+		if (GlobalInf.gamefirst)
+			prefs.SetLevel_first(0);
 		GlobalInf.gameover = false;
-		GlobalInf.loading_over = false;
-		if (MenuDataController.instance != null && MenuPlayerprefs.instance != null)
-		{
-			GlobalInf.CurPlayerAtt.planeindex = MenuPlayerprefs.instance.StartPlane;
-			MenuDataController.instance.SetGlobalWeapon(MenuPlayerprefs.instance.StartPlane);
-		}
+		GlobalInf.CurPlayerAtt.planeindex = prefs.StartPlane;
+		MenuDataController.instance.SetGlobalWeapon(prefs.StartPlane);
 		Application.LoadLevel(1);
 		MidLoading.loadlevel = 2;
 	}

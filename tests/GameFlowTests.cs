@@ -58,6 +58,7 @@ public class GameFlowTests
 	public void G1_LoadingThenMusicIntroAndHud()
 	{
 		TestWorld.Reset();
+		TestWorld.Do("load 0");
 		TestWorld.Do("play level 0");
 		TestWorld.Do("wait 1");
 		Assert.InRange(GameLoad.curprogress, 28, 32);

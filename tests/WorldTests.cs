@@ -44,6 +44,7 @@ public class WorldTests
 	public void G8_EnemyPlanesTakeOffFightAndHitThePlayer()
 	{
 		Start();
+		TestWorld.Do("load 0");
 		TestWorld.Do("play level 1");
 		TestWorld.Do("wait 4");
 		TestWorld.Do("touch began 100 240");
@@ -65,6 +66,7 @@ public class WorldTests
 	public void G9_BuildingArmsItsWeaponAndSinksWhenDestroyed_FirstGameGuides()
 	{
 		Start();
+		TestWorld.Do("load 0");
 		TestWorld.Do("play level 0");
 		TestWorld.Do("wait 0.1");
 		Assert.True(GlobalInf.gamefirst);
@@ -83,6 +85,7 @@ public class WorldTests
 	public void G10_CockpitSwaysByStickAndTiltNeedlesFollowDeathCameraReturns()
 	{
 		Start();
+		TestWorld.Do("load 0");
 		TestWorld.Do("play ffa 0");
 		TestWorld.Do("wait 4");
 		TestWorld.Do("touch began 100 240");

@@ -253,7 +253,7 @@ public class MainUI : MonoBehaviour
         
             sale_sarttime = Int64.Parse(MenuPlayerprefs.instance.SaleStartTime);
             // A stored start time of 1 is treated as "not started yet", so save_sale(0) is called
-            // to record the start, and the countdown runs from it.
+            // to record the start. sale_sarttime itself is not re-read here.
             if(sale_sarttime==1)
             {
                 MenuPlayerprefs.instance.save_sale(0);//开始时间
