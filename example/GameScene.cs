@@ -10,7 +10,7 @@ public static class GameScene
 		Kit.Add<GamePlayerprefs>("GamePlayerprefs");
 		Kit.Add<DataController>("DataController");
 		Kit.Add<TasksController>("TasksController");
-		Audio();
+		Kit.Audio();
 		if (AdVedioCallBack.Instance == null)
 			Kit.Add<AdVedioCallBack>("AdVedioCallBack");
 
@@ -18,7 +18,7 @@ public static class GameScene
 		GameUIController gc = ui.AddComponent<GameUIController>();
 		gc.loadui = Loading(ui);
 		gc.interui = Kit.Obj("interui", ui, false);
-		Label("intro", gc.interui, "Drag the joystick to fly, your guns fire at the enemy in your sight. Tap to start.");
+		Kit.Label("intro", gc.interui, "Drag the joystick to fly, your guns fire at the enemy in your sight. Tap to start.");
 		gc.levelwinui = Win(ui);
 		gc.levelloseui = Lose(ui);
 		gc.ffaui = Ffa(ui);
@@ -31,25 +31,6 @@ public static class GameScene
 		// The world's flight HUD is the HUD root: shown when the loading ends, hidden at the result.
 		gc.mainui = GameObject.Find("flighthud");
 		gc.mainui.SetActive(false);
-	}
-
-	static void Audio()
-	{
-		AudioController audio = Kit.Add<AudioController>("AudioController");
-		audio.channels = Kit.Array<AudioSource>(audio.gameObject, "channel", 3);
-		audio.clips = new AudioClip[9];
-		for (int i = 0; i < 9; i++)
-		{
-			audio.clips[i] = new AudioClip();
-			audio.clips[i].name = ((AudioType)i).ToString();
-		}
-	}
-
-	static UILabel Label(string name, GameObject parent, string text)
-	{
-		UILabel label = Kit.Add<UILabel>(name, parent);
-		label.text = text;
-		return label;
 	}
 
 	static GameLoad Loading(GameObject ui)
@@ -77,7 +58,7 @@ public static class GameScene
 	{
 		ResultUI_level_win win = Kit.Add<ResultUI_level_win>("levelwinui", ui, false);
 		GameObject go = win.gameObject;
-		Label("title", go, "Mission Complete");
+		Kit.Label("title", go, "Mission Complete");
 		win.taskstarlabel = Kit.Array<UILabel>(go, "taskstarlabel", 3);
 		win.starflag = Kit.Array<UISprite>(go, "starflag", 3);
 		win.upstarflag = Kit.Array<UISprite>(go, "upstarflag", 3);
@@ -95,7 +76,7 @@ public static class GameScene
 		// The rate prompt stays hidden until the screen asks for it.
 		win.ratewi = Kit.Add<UIWidget>("ratewi", go);
 		win.ratewi.alpha = 0;
-		Label("ratetext", win.ratewi.gameObject, "Enjoying the game? Rate us!");
+		Kit.Label("ratetext", win.ratewi.gameObject, "Enjoying the game? Rate us!");
 		win.rateyesbtn = Kit.Add<UIEventListener>("rateyesbtn", win.ratewi.gameObject);
 		win.rateclosebtn = Kit.Add<UIEventListener>("rateclosebtn", win.ratewi.gameObject);
 		return win;
@@ -104,7 +85,7 @@ public static class GameScene
 	static ResultUI_level_lose Lose(GameObject ui)
 	{
 		ResultUI_level_lose lose = Kit.Add<ResultUI_level_lose>("levelloseui", ui, false);
-		Label("title", lose.gameObject, "Mission Failed");
+		Kit.Label("title", lose.gameObject, "Mission Failed");
 		// The upgrade guide stays hidden until the first game is lost.
 		lose.guidepanel = Kit.Add<UIPanel>("guidepanel", lose.gameObject);
 		lose.guidepanel.alpha = 0;
@@ -115,7 +96,7 @@ public static class GameScene
 	static ResultUIFFA Ffa(GameObject ui)
 	{
 		ResultUIFFA ffa = Kit.Add<ResultUIFFA>("ffaui", ui, false);
-		Label("title", ffa.gameObject, "Free For All");
+		Kit.Label("title", ffa.gameObject, "Free For All");
 		ffa.rateinfo = Kit.List<UIfightinfo>(ffa.gameObject, "rateinfo", 10);
 		ffa.pieceitem = Piece(ffa.gameObject, "pieceobj", "pieceitem", out ffa.pieceobj);
 		ffa.diamondobj = Kit.Obj("diamondobj", ffa.gameObject);
@@ -129,8 +110,8 @@ public static class GameScene
 		tdm.infoLabelsFri = Kit.List<UIfightinfo>(tdm.gameObject, "infoLabelsFri", 5);
 		tdm.infoLabelsAI = Kit.List<UIfightinfo>(tdm.gameObject, "infoLabelsAI", 5);
 		tdm.titlename = Kit.Obj("titlename", tdm.gameObject);
-		Label("wintext", tdm.titlename, "Victory");
-		tdm.falsename = Label("falsename", tdm.gameObject, "Defeat");
+		Kit.Label("wintext", tdm.titlename, "Victory");
+		tdm.falsename = Kit.Label("falsename", tdm.gameObject, "Defeat");
 		tdm.pieceitem = Piece(tdm.gameObject, "pieceobj", "pieceitem", out tdm.pieceobj);
 		tdm.diamondobj = Kit.Obj("diamondobj", tdm.gameObject);
 		tdm.diamondlabel = Kit.Add<UILabel>("diamondlabel", tdm.diamondobj);
@@ -140,7 +121,7 @@ public static class GameScene
 	static ResultUISur Sur(GameObject ui)
 	{
 		ResultUISur sur = Kit.Add<ResultUISur>("surui", ui, false);
-		Label("title", sur.gameObject, "Survival");
+		Kit.Label("title", sur.gameObject, "Survival");
 		sur.pieceitem = Piece(sur.gameObject, "pieceobj", "pieceitem", out sur.pieceobj);
 		sur.diamondobj = Kit.Obj("diamondobj", sur.gameObject);
 		sur.diamondlabel = Kit.Add<UILabel>("diamondlabel", sur.diamondobj);

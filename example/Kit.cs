@@ -33,4 +33,24 @@ public static class Kit
 	{
 		return new List<T>(Array<T>(parent, prefix, count));
 	}
+
+	public static UILabel Label(string name, GameObject parent, string text)
+	{
+		UILabel label = Add<UILabel>(name, parent);
+		label.text = text;
+		return label;
+	}
+
+	// The sound player every scene has: three channels and one blank clip a sound.
+	public static void Audio()
+	{
+		AudioController audio = Add<AudioController>("AudioController");
+		audio.channels = Array<AudioSource>(audio.gameObject, "channel", 3);
+		audio.clips = new AudioClip[9];
+		for (int i = 0; i < 9; i++)
+		{
+			audio.clips[i] = new AudioClip();
+			audio.clips[i].name = ((AudioType)i).ToString();
+		}
+	}
 }

@@ -12,7 +12,7 @@ public static class MenuScene
 			Kit.Add<AdVedioCallBack>("AdVedioCallBack");
 		if (Object.FindObjectOfType(typeof(Platform)) == null)
 			Kit.Add<Platform>("Platform");
-		Audio();
+		Kit.Audio();
 
 		GameObject ui = Kit.Obj("ui");
 		MenuUIController mc = ui.AddComponent<MenuUIController>();
@@ -28,13 +28,13 @@ public static class MenuScene
 		mc.exitui = Exit(ui);
 
 		mc.battleui = Kit.Add<BattleUI>("battleui", ui, false);
-		Label("title", mc.battleui.gameObject, "Campaign");
+		Kit.Label("title", mc.battleui.gameObject, "Campaign");
 		mc.battleui.confirmwi = Kit.Add<UIWidget>("confirm", mc.battleui.gameObject);
 		mc.battleui.confirmwi.alpha = 0;
 		mc.rewardui = Kit.Add<RewardUI>("rewardui", ui, false);
 		mc.rewardui.pages = new GameObject[] { Page(mc.rewardui.gameObject, "boxpage", "Boxes"), Page(mc.rewardui.gameObject, "achipage", "Achievements and daily tasks") };
 		mc.challengeui = Kit.Add<ChallengeUI>("challengeui", ui, false);
-		Label("title", mc.challengeui.gameObject, "Challenges: Free-for-all, Team Battle, Survival");
+		Kit.Label("title", mc.challengeui.gameObject, "Challenges: Free-for-all, Team Battle, Survival");
 		mc.chargeui = Kit.Add<ChargeUI>("chargeui", ui, false);
 		mc.chargeui.pages = new GameObject[] { Page(mc.chargeui.gameObject, "coinpage", "Coins"), Page(mc.chargeui.gameObject, "gempage", "Gems"), Page(mc.chargeui.gameObject, "energypage", "Energy") };
 		mc.saleui1 = Sale(ui, "saleui1", MenuUIState.sale1, "Starter pack: F-4 Phantom, armour, missile, 6000 coins, 130 gems, 60 energy");
@@ -57,25 +57,6 @@ public static class MenuScene
 
 		mc.jikucam = Cameras(mc.mainui);
 		Show(mc.mainui);
-	}
-
-	static void Audio()
-	{
-		AudioController audio = Kit.Add<AudioController>("AudioController");
-		audio.channels = Kit.Array<AudioSource>(audio.gameObject, "channel", 3);
-		audio.clips = new AudioClip[9];
-		for (int i = 0; i < 9; i++)
-		{
-			audio.clips[i] = new AudioClip();
-			audio.clips[i].name = ((AudioType)i).ToString();
-		}
-	}
-
-	static UILabel Label(string name, GameObject parent, string text)
-	{
-		UILabel label = Kit.Add<UILabel>(name, parent);
-		label.text = text;
-		return label;
 	}
 
 	static UISprite Sprite(string name, GameObject parent, string sprite, bool shown = true)
@@ -104,14 +85,14 @@ public static class MenuScene
 	static GameObject Plain(GameObject ui, string name, string title)
 	{
 		GameObject go = Kit.Obj(name, ui, false);
-		Label("title", go, title);
+		Kit.Label("title", go, title);
 		return go;
 	}
 
 	static GameObject Page(GameObject parent, string name, string title)
 	{
 		GameObject go = Kit.Obj(name, parent);
-		Label("title", go, title);
+		Kit.Label("title", go, title);
 		return go;
 	}
 
@@ -119,7 +100,7 @@ public static class MenuScene
 	{
 		SaleUI sale = Kit.Add<SaleUI>(name, ui, false);
 		sale.state = state;
-		Label("pack", sale.gameObject, text);
+		Kit.Label("pack", sale.gameObject, text);
 		return sale;
 	}
 
@@ -282,7 +263,7 @@ public static class MenuScene
 		g.confirmwi = Kit.Add<UIWidget>("confirm", go);
 		g.confirmwi.alpha = 0;
 		g.confirmani = g.confirmwi.gameObject.AddComponent<Animation>();
-		Label("title", g.confirmwi.gameObject, "Buy this plane?");
+		Kit.Label("title", g.confirmwi.gameObject, "Buy this plane?");
 		g.spendflag = Sprite("spendflag", g.confirmwi.gameObject, "");
 		g.spendnumlabel = Kit.Add<UILabel>("spendnumlabel", g.confirmwi.gameObject);
 		g.okbtn = Button("okbtn", g.confirmwi.gameObject);
@@ -296,7 +277,7 @@ public static class MenuScene
 		GameObject go = p.gameObject;
 		p.scaleanima = Kit.Add<Animation>("window", go);
 		GameObject win = p.scaleanima.gameObject;
-		Label("title", win, "Where to get this part");
+		Kit.Label("title", win, "Where to get this part");
 		p.pieceflag = Sprite("pieceflag", win, "");
 		p.scroview = Kit.Add<UIScrollView>("list", win);
 		p.parenttra = p.scroview.transform;
@@ -318,7 +299,7 @@ public static class MenuScene
 	{
 		ExitUI e = Kit.Add<ExitUI>("exitui", ui, false);
 		e.uptra = Kit.Obj("up", e.gameObject).transform;
-		Label("title", e.uptra.gameObject, "Do you want to quit?");
+		Kit.Label("title", e.uptra.gameObject, "Do you want to quit?");
 		e.yesbtn = Button("yesbtn", e.uptra.gameObject);
 		e.nobtn = Button("nobtn", e.uptra.gameObject);
 		e.downtra = Kit.Obj("down", e.gameObject).transform;

@@ -29,6 +29,22 @@ public class GameFlowTests
 		TestWorld.Do("wait 0.1");
 	}
 
+	// Level 1 won, its first part drop made certain.
+	static void WinLevel1WithPart()
+	{
+		DropItem drop = GameData.Load().levels[1].dropitem[0];
+		drop.gailv = 100;
+		try
+		{
+			Play("level 1");
+			KillEnemies();
+		}
+		finally
+		{
+			drop.gailv = 30;
+		}
+	}
+
 	static void KillPlayer()
 	{
 		plane_smothfollow.instance.hurt(1000000, 0);
@@ -79,17 +95,7 @@ public class GameFlowTests
 	public void G2_LevelWonShowsAndSavesRewardsStarsAndPart()
 	{
 		TestWorld.Reset();
-		DropItem drop = GameData.Load().levels[1].dropitem[0];
-		drop.gailv = 100;
-		try
-		{
-			Play("level 1");
-			KillEnemies();
-		}
-		finally
-		{
-			drop.gailv = 30;
-		}
+		WinLevel1WithPart();
 		ResultUI_level_win win = UI.levelwinui;
 		Assert.True(win.gameObject.activeSelf);
 		Assert.Equal("1. complete the level", win.taskstarlabel[0].text);
@@ -188,17 +194,7 @@ public class GameFlowTests
 	{
 		TestWorld.Reset();
 		PlayerPrefs.SetInt("exp", 150);
-		DropItem drop = GameData.Load().levels[1].dropitem[0];
-		drop.gailv = 100;
-		try
-		{
-			Play("level 1");
-			KillEnemies();
-		}
-		finally
-		{
-			drop.gailv = 30;
-		}
+		WinLevel1WithPart();
 		Assert.False(UI.rankui.gameObject.activeSelf);
 		TestWorld.Do("wait 0.5");
 		Assert.True(UI.rankui.gameObject.activeSelf);

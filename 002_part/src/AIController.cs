@@ -145,4 +145,20 @@ public class AIController : MonoBehaviour
 		float t=Vector3.Distance(from,m_transform.position)/speed;
 		return m_transform.position+m_transform.forward*AIspeed*t;
 	}
+
+	//团队战和混战：消失的飞机过 3 秒重新起飞（diedtime 从死亡算起，6 秒时消失）
+	public static void takeoff_again(List<AI_plane> planes,System.Action<AI_plane> takeoff)
+	{
+		for(int i=0;i<planes.Count;i++)
+		{
+			if(planes[i].isdie && !planes[i].gameObject.activeSelf)
+			{
+				planes[i].diedtime+=Time.deltaTime;
+				if(planes[i].diedtime>9)
+				{
+					takeoff(planes[i]);
+				}
+			}
+		}
+	}
 }

@@ -92,17 +92,7 @@ public class AIPool : MonoInstance<AIPool>
 		{
 			return;
 		}
-		for(int i=0;i<planes.Count;i++)
-		{
-			if(planes[i].isdie && !planes[i].gameObject.activeSelf)
-			{
-				planes[i].diedtime+=Time.deltaTime;
-				if(planes[i].diedtime>9)
-				{
-					takeoff(planes[i]);
-				}
-			}
-		}
+		AIController.takeoff_again(planes,takeoff);
 	}
 
 	//击落：阵亡记给被击者，击落记给射手（建筑不算击落）

@@ -71,16 +71,6 @@ public class FriendPool : MonoInstance<FriendPool>
 		{
 			return;
 		}
-		for(int i=0;i<planes.Count;i++)
-		{
-			if(planes[i].isdie && !planes[i].gameObject.activeSelf)
-			{
-				planes[i].diedtime+=Time.deltaTime;
-				if(planes[i].diedtime>9)
-				{
-					takeoff(planes[i]);
-				}
-			}
-		}
+		AIController.takeoff_again(planes,takeoff);
 	}
 }
