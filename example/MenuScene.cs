@@ -47,7 +47,8 @@ public static class MenuScene
 		mc.junxianui = Plain(ui, "junxianui", "Ranks");
 		mc.challinfoui = Plain(ui, "challinfoui", "Challenge info");
 		mc.dailybonusui = Plain(ui, "dailybonusui", "Daily Bonus");
-		mc.optionui = Plain(ui, "optionui", "Settings");
+		mc.optionui = Kit.Add<OptionUI>("optionui", ui, false);
+		Kit.Label("title", mc.optionui.gameObject, "Settings");
 		mc.creditsui = Plain(ui, "creditsui", "Credits");
 		mc.boxinfoui = Plain(ui, "boxinfoui", "Box info");
 		mc.hitinfoui = Kit.Obj("hitinfoui", ui, false);
@@ -245,6 +246,7 @@ public static class MenuScene
 		g.nextbtn = Button("nextbtn", down);
 		g.nextwi = g.nextbtn.gameObject.AddComponent<UIWidget>();
 		g.planescroll = Kit.Add<UIScrollBar>("planescroll", down);
+		g.planescroll.onChange = g.ChangeScroll;
 		g.planescrollview = Kit.Add<UIScrollView>("planelist", down);
 		GameObject list = g.planescrollview.gameObject;
 		g.planebtn = new List<UIEventListener>();

@@ -55,11 +55,7 @@ public static class Program
 				PlayerLoop.Frame();
 				return null;
 			case "play":
-				if (MenuPlayerprefs.instance == null)
-					return "a game starts from the menu: load 0 first\n";
-				Scenes.Play((GlobalInf.GameMode)Enum.Parse(typeof(GlobalInf.GameMode), w[1]), w.Length > 2 ? int.Parse(w[2]) : 0);
-				PlayerLoop.Frame();
-				return null;
+				return Play(w);
 			case "click":
 			case "press":
 			case "drag":
@@ -72,6 +68,10 @@ public static class Program
 				return null;
 			case "touch":
 				return TouchCommand(w);
+			case "focus":
+				PlayerLoop.SendFocus(w[1] == "on");
+				PlayerLoop.Frame();
+				return null;
 			case "tilt":
 				Input.acceleration = new Vector3(F(w[1]), F(w[2]), 0);
 				PlayerLoop.Frame();
@@ -109,6 +109,24 @@ public static class Program
 			l.onDrag(go, new Vector2(F(w[2]), F(w[3])));
 		else
 			return w[1] + " does not answer " + w[0] + "\n";
+		PlayerLoop.Frame();
+		return null;
+	}
+
+	// Stands for the tap on a level's or a challenge's row, reached from the main menu through its battle or challenge button.
+	static string Play(string[] w)
+	{
+		MenuUIController menu = MenuUIController.instance;
+		if (menu == null)
+			return "a game starts from the menu: load 0 first\n";
+		GlobalInf.GameMode mode = (GlobalInf.GameMode)Enum.Parse(typeof(GlobalInf.GameMode), w[1]);
+		int index = w.Length > 2 ? int.Parse(w[2]) : 0;
+		if (menu.mainui.gameObject.active)
+			Event(new[] { "click", mode == GlobalInf.GameMode.level ? "battlebtn" : "challengebtn" });
+		if (mode == GlobalInf.GameMode.level)
+			menu.battleui.startlevel(index);
+		else
+			menu.challengeui.startchallenge(mode, index);
 		PlayerLoop.Frame();
 		return null;
 	}

@@ -127,8 +127,9 @@ public class GameFlowTests
 		Assert.Equal("80", lose.explabel.text);
 		Assert.Equal("200", lose.moneylabel.text);
 		Assert.Equal(80, PlayerPrefs.GetInt("exp"));
-		Click("retrybtn");
 		Assert.Equal(25, PlayerPrefs.GetInt("energy"));
+		Click("retrybtn");
+		Assert.Equal(20, PlayerPrefs.GetInt("energy"));
 		Assert.Equal(2, Application.loadedLevel);
 		TestWorld.Do("wait 0.1");
 		Assert.True(UI.loadui.gameObject.activeSelf);
@@ -290,7 +291,7 @@ public class GameFlowTests
 	public void RetryWithTooLittleEnergyGoesToTheEnergyScreen()
 	{
 		TestWorld.Reset();
-		PlayerPrefs.SetInt("energy", 3);
+		PlayerPrefs.SetInt("energy", 8);
 		Play("level 1");
 		KillPlayer();
 		Click("retrybtn");

@@ -37,6 +37,8 @@ public class MenuTests
 		TestWorld.Reset();
 		TestWorld.Load(0);
 		Assert.True(Shown("guideui"));
+		Do("key escape");
+		Assert.False(Shown("exitui"));
 		Do("click guideui");
 		Assert.Equal(0, Prefs.menufirst);
 		PlayerLoop.Run(0.5f);
@@ -119,7 +121,10 @@ public class MenuTests
 	public void M3_HangarBuysAPlaneWithGems()
 	{
 		Open(("exp", 500), ("diamond", 100));
-		Do("click downline/storebtn", "click item2");
+		Do("click downline/storebtn");
+		GarageUI garage = MenuUIController.instance.garageui;
+		Assert.Equal(0, garage.lastwi.alpha);
+		Do("click item2");
 		Assert.Equal("F-4 Phantom", Text("garageui/left/planenamelabel"));
 		Assert.Equal("633", Text("left/speed"));
 		Assert.Equal("60", Text("buynumlabel"));
@@ -197,7 +202,7 @@ public class MenuTests
 	public void M5_ExitDialogNoAndYes()
 	{
 		Open();
-		Do("key escape", "wait 0.1");
+		Do("key escape");
 		Assert.Equal(MenuUIState.exitui, State);
 		Assert.Equal(new Vector3(0, 167, 0), Program.Find("exitui/up").transform.localPosition);
 		Do("click nobtn");
@@ -233,6 +238,38 @@ public class MenuTests
 		Assert.True(Shown("energypage") && Shown("levelui") && !Shown("mainui"));
 		Do("key escape", "key escape", "key escape");
 		Assert.Equal(MenuUIState.mainui, State);
+	}
+
+	[Fact]
+	public void M13_ALevelStartsWhenItsGroupIsOpenAndItsEnergyIsSpent()
+	{
+		Open(("energy", 7));
+		Do("play level 6");
+		Assert.Equal(0, Application.loadedLevel);
+		Do("play level 0");
+		Assert.Equal(2, Application.loadedLevel);
+		Assert.Equal(2, PlayerPrefs.GetInt("energy"));
+		Assert.True(GlobalInf.gamefirst);
+		Do("load 0", "play level 1");
+		Assert.Equal(0, Application.loadedLevel);
+		Assert.Equal(MenuUIState.chargeui, State);
+		Assert.True(Shown("energypage"));
+	}
+
+	[Fact]
+	public void M14_OptionsSetSteeringAndQualityAndSurviveARestart()
+	{
+		Open();
+		Do("click settingbtn", "click ctrlbtn", "click qualitybtn");
+		Assert.Equal("Quality: High", Text("qualitylabel"));
+		GlobalInf.PlaneCtrlType = GlobalInf.CtrlType.joystick;
+		GlobalInf.CurrentQuality = GlobalInf.QualityKind.Middle;
+		Do("load 0");
+		Assert.Equal(GlobalInf.CtrlType.gravity, GlobalInf.PlaneCtrlType);
+		Assert.Equal(GlobalInf.QualityKind.High, GlobalInf.CurrentQuality);
+		Do("play ffa 0", "wait 4", "tilt 0.5 0", "wait 2");
+		Assert.Equal(356f, Program.Find("camrig").transform.localEulerAngles.x, 0);
+		Assert.All(AIPool.instance.planes, p => Assert.True(p.ishavescale));
 	}
 
 	[Fact]

@@ -24,6 +24,7 @@ public static class TestWorld
 		GlobalInf.chanllenge_mode = 0;
 		GlobalInf.isInternalInjury = false;
 		GlobalInf.PlaneCtrlType = GlobalInf.CtrlType.joystick;
+		GlobalInf.CurrentQuality = GlobalInf.QualityKind.Middle;
 		MidLoading.loadlevel = 0;
 		MenuUIController.beginshow = BeginShow.main;
 		MainUI.caltime = 0;

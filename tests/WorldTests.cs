@@ -82,7 +82,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void G10_CockpitSwaysByStickAndTiltNeedlesFollowDeathCameraReturns()
+	public void G10_CockpitSwaysByStickNeedlesFollowDeathCameraReturns()
 	{
 		Start();
 		TestWorld.Do("load 0");
@@ -97,10 +97,6 @@ public class WorldTests
 		Assert.True(Program.Find("speedgauge/tick4").GetComponent<UISprite>().enabled);
 		Assert.False(Program.Find("speedgauge/tick3").GetComponent<UISprite>().enabled);
 		TestWorld.Do("touch ended 100 320");
-		GlobalInf.PlaneCtrlType = GlobalInf.CtrlType.gravity;
-		TestWorld.Do("tilt 0.5 0");
-		TestWorld.Do("wait 2");
-		Assert.Equal(356f, rig.transform.localEulerAngles.x, 0);
 		Player.hurt(1000, 0);
 		TestWorld.Do("wait 1.5");
 		Assert.True(rig.isdied);

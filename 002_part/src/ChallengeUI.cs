@@ -12,6 +12,14 @@ public class ChallengeUI : MonoBehaviour
 		}
 	}
 
+	//点击挑战：混战、团队战或生存，difficulty 0-2
+	public void startchallenge(GlobalInf.GameMode mode,int difficulty)
+	{
+		GlobalInf.chanllenge_mode = difficulty;
+		GlobalInf.gamefirst = false;
+		MenuUIController.instance.startgame(mode);
+	}
+
 	//还没看过的挑战编号，没有则 -1
 	public int Gethintinfo()
 	{

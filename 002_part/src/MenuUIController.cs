@@ -29,7 +29,7 @@ public class MenuUIController : MonoBehaviour
 	public GameObject junxianui;
 	public GameObject challinfoui;
 	public GameObject dailybonusui;
-	public GameObject optionui;
+	public OptionUI optionui;
 	public GameObject creditsui;
 	public GameObject boxinfoui;
 	public GameObject hitinfoui;
@@ -52,6 +52,7 @@ public class MenuUIController : MonoBehaviour
 	void Start()
 	{
 		UIEventListener.Get(guideui).onClick = OnClickguide;
+		OptionUI.readoption();
 
 		MenuPlayerprefs mp = MenuPlayerprefs.instance;
 		mp.readBaseData();
@@ -253,12 +254,13 @@ public class MenuUIController : MonoBehaviour
 
 	public void enable_optionui()
 	{
-		show(optionui,MenuUIState.optionui);
+		optionui.enable();
+		MenuBackController.instance.ChangeMenuUIstate(MenuUIState.optionui);
 	}
 
 	public void disable_optionui()
 	{
-		hide(optionui);
+		hide(optionui.gameObject);
 	}
 
 	public void disable_creditsui()
@@ -315,10 +317,11 @@ public class MenuUIController : MonoBehaviour
 		NGUITools.SetActive(hitinfoui,false);
 	}
 
-	//新手引导：关闭时引导结束
+	//新手引导：显示时返回键无效，关闭时引导结束
 	public void enable_guideui(bool isshow)
 	{
 		NGUITools.SetActive(guideui,isshow);
+		GlobalInf.menuuifirst = isshow;
 		if(!isshow && MenuPlayerprefs.instance.menufirst != 0)
 		{
 			MenuPlayerprefs.instance.setmenufirst();
@@ -328,6 +331,15 @@ public class MenuUIController : MonoBehaviour
 	public void OnClickguide(GameObject btn)
 	{
 		enable_guideui(false);
+	}
+
+	//开始游戏：模式、关卡或难度已设置，经过 MidLoading 载入游戏场景
+	public void startgame(GlobalInf.GameMode mode)
+	{
+		GlobalInf.gamemode = mode;
+		GlobalInf.gameover = false;
+		Application.LoadLevel(1);
+		MidLoading.loadlevel = 2;
 	}
 
 	//打开当前打折阶段的界面

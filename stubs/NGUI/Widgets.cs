@@ -31,16 +31,27 @@ public class UIPanel : MonoBehaviour
 	public float alpha = 1f;
 }
 
-// Like NGUI's progress bars, value stays within 0..1.
+// Like NGUI's progress bars, value stays within 0..1, and onChange is told on start and whenever the value moves.
 public class UISlider : MonoBehaviour
 {
 	float current;
+	public System.Action onChange;
 
 	public float value
 	{
 		get => current;
-		set => current = Mathf.Clamp01(value);
+		set
+		{
+			float v = Mathf.Clamp01(value);
+			if (v != current)
+			{
+				current = v;
+				onChange?.Invoke();
+			}
+		}
 	}
+
+	void Start() => onChange?.Invoke();
 }
 
 public class UIScrollBar : UISlider

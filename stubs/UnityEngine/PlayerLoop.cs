@@ -67,17 +67,7 @@ namespace UnityEngine
 				Time.Advance(FrameTime);
 				Input.BeginFrame();
 				List<MonoBehaviour> all = Behaviours();
-				foreach (MonoBehaviour b in all)
-				{
-					if (Live(b) && b.awoken && !b.started)
-					{
-						b.started = true;
-						if (Send(b, "Start") is IEnumerator e)
-						{
-							b.StartCoroutine(e);
-						}
-					}
-				}
+				StartNew(all);
 				foreach (MonoBehaviour b in all)
 				{
 					if (Live(b) && b.started)
@@ -100,6 +90,8 @@ namespace UnityEngine
 						Send(b, "LateUpdate");
 					}
 				}
+				// What this frame showed starts before the next input reaches it.
+				StartNew(Behaviours());
 				StepRoutines(true);
 				while (PendingDestroy.Count > 0)
 				{
@@ -121,6 +113,21 @@ namespace UnityEngine
 			{
 				InFrame = false;
 				Input.EndFrame();
+			}
+		}
+
+		static void StartNew(List<MonoBehaviour> all)
+		{
+			foreach (MonoBehaviour b in all)
+			{
+				if (Live(b) && b.awoken && !b.started)
+				{
+					b.started = true;
+					if (Send(b, "Start") is IEnumerator e)
+					{
+						b.StartCoroutine(e);
+					}
+				}
 			}
 		}
 
