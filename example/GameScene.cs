@@ -30,7 +30,7 @@ public static class GameScene
 		WorldScene.Build();
 		// The world's flight HUD is the HUD root: shown when the loading ends, hidden at the result.
 		gc.mainui = GameObject.Find("flighthud");
-		gc.mainui.SetActive(false);
+		gc.mainui.active = false;
 	}
 
 	static GameLoad Loading(GameObject ui)

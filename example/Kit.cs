@@ -10,7 +10,7 @@ public static class Kit
 		if (parent != null)
 			go.transform.parent = parent.transform;
 		if (!active)
-			go.SetActive(false);
+			go.active = false;
 		return go;
 	}
 

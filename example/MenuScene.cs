@@ -316,17 +316,14 @@ public static class MenuScene
 		JikuCamera jiku = Kit.Add<JikuCamera>("jikucamera");
 		jiku.postra = jiku.transform;
 		jiku.m_trans = Kit.Obj("arm", jiku.gameObject).transform;
-		jiku.m_trans.gameObject.AddComponent<Camera>();
 		jiku.startanima = jiku.m_trans.gameObject.AddComponent<Animation>();
 
 		ShowtimePoint view = Kit.Add<ShowtimePoint>("maincamera");
-		view.gameObject.AddComponent<Camera>();
 		view.transform.position = new Vector3(0, 3, -12);
 		view.rotateAreaBtn = main.transform.Find("midarea").Find("viewarea").GetComponent<UIEventListener>();
 		view.setangleflag = true;
 
 		CameraTouchOrbit orbit = Kit.Add<CameraTouchOrbit>("orbitcamera");
-		orbit.gameObject.AddComponent<Camera>();
 		orbit.xMinLimit = -30;
 		orbit.xMaxLimit = 30;
 		orbit.isfirst = true;

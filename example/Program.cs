@@ -169,7 +169,7 @@ public static class Program
 
 	static GameObject Find(Transform t, string name, string path)
 	{
-		if (!t.gameObject.activeSelf)
+		if (!t.gameObject.active)
 			return null;
 		path = path + "/" + t.name;
 		if (t.name == name || path.EndsWith("/" + name))
@@ -195,7 +195,7 @@ public static class Program
 	static bool Print(Transform t, int depth, StringBuilder sb)
 	{
 		GameObject go = t.gameObject;
-		if (!go.activeSelf)
+		if (!go.active)
 			return false;
 		UIPanel panel = go.GetComponent<UIPanel>();
 		UIWidget widget = go.GetComponent<UIWidget>();

@@ -79,15 +79,15 @@ public class GameFlowTests
 		TestWorld.Do("wait 1");
 		Assert.InRange(GameLoad.curprogress, 28, 32);
 		Assert.Equal(GameLoad.curprogress + "%", UI.loadui.percentlabel.text);
-		Assert.False(UI.mainui.activeSelf);
+		Assert.False(UI.mainui.active);
 		TestWorld.Do("wait 3");
-		Assert.False(UI.loadui.gameObject.activeSelf);
+		Assert.False(UI.loadui.gameObject.active);
 		Assert.Equal("Game_BG", AudioController.instance.channels[1].clip.name);
 		Assert.Equal("Engine", AudioController.instance.channels[2].clip.name);
-		Assert.True(UI.interui.activeSelf);
-		Assert.True(UI.mainui.activeSelf);
+		Assert.True(UI.interui.active);
+		Assert.True(UI.mainui.active);
 		Click("interui");
-		Assert.False(UI.interui.activeSelf);
+		Assert.False(UI.interui.active);
 		Assert.Equal(GameUIState.mainui, gamebackctl.instance.curstate);
 	}
 
@@ -97,7 +97,7 @@ public class GameFlowTests
 		TestWorld.Reset();
 		WinLevel1WithPart();
 		ResultUI_level_win win = UI.levelwinui;
-		Assert.True(win.gameObject.activeSelf);
+		Assert.True(win.gameObject.active);
 		Assert.Equal("1. complete the level", win.taskstarlabel[0].text);
 		Assert.Equal("100", win.explabel.text);
 		Assert.Equal("250", win.moneylabel.text);
@@ -122,7 +122,7 @@ public class GameFlowTests
 		Play("level 1");
 		KillPlayer();
 		ResultUI_level_lose lose = UI.levelloseui;
-		Assert.True(lose.gameObject.activeSelf);
+		Assert.True(lose.gameObject.active);
 		// No task met: the level is not completed, the fighters fly on, no hp left.
 		Assert.Equal("80", lose.explabel.text);
 		Assert.Equal("200", lose.moneylabel.text);
@@ -132,7 +132,7 @@ public class GameFlowTests
 		Assert.Equal(20, PlayerPrefs.GetInt("energy"));
 		Assert.Equal(2, Application.loadedLevel);
 		TestWorld.Do("wait 0.1");
-		Assert.True(UI.loadui.gameObject.activeSelf);
+		Assert.True(UI.loadui.gameObject.active);
 		Assert.False(GlobalInf.gameover);
 	}
 
@@ -144,10 +144,10 @@ public class GameFlowTests
 		TasksController.instance.freeforall.TimeCal = 1;
 		plane_smothfollow.instance.fightinfo.killnum_plane = 9;
 		TestWorld.Do("wait 0.9");
-		Assert.False(UI.ffaui.gameObject.activeSelf);
+		Assert.False(UI.ffaui.gameObject.active);
 		TestWorld.Do("wait 0.2");
 		ResultUIFFA ffa = UI.ffaui;
-		Assert.True(ffa.gameObject.activeSelf);
+		Assert.True(ffa.gameObject.active);
 		Assert.Equal("1. You", ffa.rateinfo[0].name.text);
 		Assert.Equal("200", ffa.explabel.text);
 		Assert.Equal("600", ffa.moneylabel.text);
@@ -166,7 +166,7 @@ public class GameFlowTests
 		Play("team 0");
 		EndMatch(TasksController.instance.teamdeathmatch, 2);
 		ResultUITDM tdm = UI.tdmui;
-		Assert.True(tdm.titlename.activeSelf);
+		Assert.True(tdm.titlename.active);
 		Assert.Equal("Score:2", tdm.friScore.text);
 		Assert.Equal("1. You", tdm.infoLabelsFri[0].name.text);
 		Assert.Equal("250", tdm.explabel.text);
@@ -196,15 +196,15 @@ public class GameFlowTests
 		TestWorld.Reset();
 		PlayerPrefs.SetInt("exp", 150);
 		WinLevel1WithPart();
-		Assert.False(UI.rankui.gameObject.activeSelf);
+		Assert.False(UI.rankui.gameObject.active);
 		TestWorld.Do("wait 0.5");
-		Assert.True(UI.rankui.gameObject.activeSelf);
+		Assert.True(UI.rankui.gameObject.active);
 		Assert.Equal("2.Airman", UI.rankui.rankflag.spriteName);
 		Click("closebtn");
 		TestWorld.Do("wait 3");
-		Assert.False(UI.rankui.gameObject.activeSelf);
+		Assert.False(UI.rankui.gameObject.active);
 		Click("getpiece0");
-		Assert.True(UI.pieceui.gameObject.activeSelf);
+		Assert.True(UI.pieceui.gameObject.active);
 		Assert.Equal("Fighter Piece", UI.pieceui.namelabel.text);
 		Assert.Equal(GameUIState.pieceui, gamebackctl.instance.curstate);
 	}
@@ -220,6 +220,8 @@ public class GameFlowTests
 		Assert.Equal(1333333, PlayerPrefs.GetInt("biglevel0"));
 		GamePlayerprefs.instance.save_level_info(new bool[] { true, false, false });
 		Assert.Equal(1333333, PlayerPrefs.GetInt("biglevel0"));
+		// The next group opens by stars when the menu reads the levels (MenuPlayerprefs.readAllLevel).
+		Assert.Equal(0, PlayerPrefs.GetInt("biglevel1"));
 		TestWorld.Do("load 0");
 		Assert.Equal(18, MenuPlayerprefs.instance.GetAllstar());
 		Assert.Equal(1000000, MenuPlayerprefs.instance.biglevelinfo[1]);
@@ -247,9 +249,9 @@ public class GameFlowTests
 		Play("team 0");
 		EndMatch(TasksController.instance.teamdeathmatch, 0);
 		ResultUITDM tdm = UI.tdmui;
-		Assert.False(tdm.titlename.activeSelf);
+		Assert.False(tdm.titlename.active);
 		Assert.True(tdm.falsename.enabled);
-		Assert.False(tdm.diamondobj.activeSelf);
+		Assert.False(tdm.diamondobj.active);
 		// The player is last of five friends with no kills: ratio 0.4 of the loss exp 100.
 		Assert.Equal("40", tdm.explabel.text);
 	}
@@ -273,7 +275,7 @@ public class GameFlowTests
 		string[] rows = ffa.rateinfo.Take(4).Select(r => r.name.text).ToArray();
 		Assert.Equal(new[] { "1. Cobra", "2. Falcon", "3. Viper", "4. You" }, rows);
 		Assert.Equal("100", ffa.explabel.text);
-		Assert.False(ffa.pieceobj.activeSelf);
+		Assert.False(ffa.pieceobj.active);
 	}
 
 	[Fact]

@@ -235,7 +235,7 @@ public class WorldTests
 		PlayerLoop.Run(0.2f);
 		Assert.Equal(EFFECTTYPE.explosion, Live<Effectobj>(EffectPool.instance).Single().type);
 		PlayerLoop.Run(2);
-		Assert.False(p.gameObject.activeSelf);
+		Assert.False(p.gameObject.active);
 		Assert.Equal(1, AIPool.instance.GetFightInfo()[0].selfinfo.diednum);
 	}
 

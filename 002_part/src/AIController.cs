@@ -90,7 +90,7 @@ public class AIController : MonoBehaviour
 		for(int i=0;i<others.Count;i++)
 		{
 			AI_plane p=others[i];
-			if(p==this||p.isdie||!p.gameObject.activeSelf)
+			if(p==this||p.isdie||!p.gameObject.active)
 			{
 				continue;
 			}
@@ -127,11 +127,8 @@ public class AIController : MonoBehaviour
 		if(diedtime>4 && diedtime-Time.deltaTime<=4)
 		{
 			Effectobj effect=EffectPool.instance.GetEffectObj(EFFECTTYPE.explosion);
-			if(effect!=null)
-			{
-				effect.transform.position=effectpoint.position;
-				effect.showeffect();
-			}
+			effect.transform.position=effectpoint.position;
+			effect.showeffect();
 		}
 		if(diedtime>6)
 		{
@@ -151,7 +148,7 @@ public class AIController : MonoBehaviour
 	{
 		for(int i=0;i<planes.Count;i++)
 		{
-			if(planes[i].isdie && !planes[i].gameObject.activeSelf)
+			if(planes[i].isdie && !planes[i].gameObject.active)
 			{
 				planes[i].diedtime+=Time.deltaTime;
 				if(planes[i].diedtime>9)

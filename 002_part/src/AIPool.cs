@@ -24,7 +24,7 @@ public class AIPool : MonoInstance<AIPool>
 		Attribute[] atts=GameData.Load().aiplanes;
 		for(int k=0;k<count;k++)
 		{
-			int i=planes.FindIndex(p=>p.isdie && !p.gameObject.activeSelf);
+			int i=planes.FindIndex(p=>p.isdie && !p.gameObject.active);
 			if(i<0)
 			{
 				GameObject go=(GameObject)Instantiate(planetemplate.gameObject);
@@ -168,7 +168,7 @@ public class AIPool : MonoInstance<AIPool>
 	{
 		foreach(AIController ai in alltargets())
 		{
-			if(!ai.isdie && ai.gameObject.activeSelf && ishostile(shooter,ai.TypeIndex) && segdis(ai.transform.position,from,to)<radius)
+			if(!ai.isdie && ai.gameObject.active && ishostile(shooter,ai.TypeIndex) && segdis(ai.transform.position,from,to)<radius)
 			{
 				return ai;
 			}
@@ -183,7 +183,7 @@ public class AIPool : MonoInstance<AIPool>
 		foreach(AIController ai in alltargets())
 		{
 			float dis=Vector3.Distance(from,ai.transform.position);
-			if(!ai.isdie && ai.gameObject.activeSelf && ishostile(-1,ai.TypeIndex) && dis<range && Vector3.Angle(dir,ai.transform.position-from)<angle)
+			if(!ai.isdie && ai.gameObject.active && ishostile(-1,ai.TypeIndex) && dis<range && Vector3.Angle(dir,ai.transform.position-from)<angle)
 			{
 				if(best==null||dis<Vector3.Distance(from,best.transform.position))
 				{

@@ -2,6 +2,5 @@
 public enum EFFECTTYPE
 {
 	youdaodan,
-	explosion,
-	hit
+	explosion
 }

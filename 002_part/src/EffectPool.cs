@@ -10,7 +10,7 @@ public class EffectPool : MonoInstance<EffectPool>
 	{
 		for(int i=0;i<effects.Count;i++)
 		{
-			if(effects[i].type==type && !effects[i].gameObject.activeSelf)
+			if(effects[i].type==type && !effects[i].gameObject.active)
 			{
 				return effects[i];
 			}
@@ -18,7 +18,7 @@ public class EffectPool : MonoInstance<EffectPool>
 		Effectobj effect=new GameObject(type.ToString()).AddComponent<Effectobj>();
 		effect.type=type;
 		effect.transform.parent=transform;
-		effect.gameObject.SetActive(false);
+		NGUITools.SetActive(effect.gameObject,false);
 		effects.Add(effect);
 		return effect;
 	}

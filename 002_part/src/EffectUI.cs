@@ -6,7 +6,7 @@ public class EffectUI : MonoBehaviour
 	{
 		for(int i=0;i<transform.childCount;i++)
 		{
-			transform.GetChild(i).gameObject.SetActive(false);
+			NGUITools.SetActive(transform.GetChild(i).gameObject,false);
 		}
 	}
 }

@@ -8,7 +8,7 @@ public class Effectobj : MonoBehaviour
 
 	public void showeffect()
 	{
-		gameObject.SetActive(true);
+		NGUITools.SetActive(gameObject,true);
 		CancelInvoke();
 		Invoke("hideeffect",showtime);
 	}
@@ -16,6 +16,6 @@ public class Effectobj : MonoBehaviour
 	void hideeffect()
 	{
 		transform.parent=EffectPool.instance.transform;
-		gameObject.SetActive(false);
+		NGUITools.SetActive(gameObject,false);
 	}
 }

@@ -175,7 +175,7 @@ public class GamePlayerprefs : MonoInstance<GamePlayerprefs>
 	/// Stars of GlobalInf.CurrentLevel in biglevel(level/6): one digit per level of the group (the
 	/// first level in the units), the millions digit marks the group unlocked, as
 	/// MenuPlayerprefs.callevel_star reads it. The best count is kept. Then the next level opens
-	/// (nextlevel, curlevel) and its group unlocks when the stars reach its maxstar.
+	/// (nextlevel, curlevel); MenuPlayerprefs.readAllLevel unlocks its group by stars when the menu opens.
 	/// </summary>
 	public void save_level_info(bool[] stars)
 	{
@@ -204,23 +204,6 @@ public class GamePlayerprefs : MonoInstance<GamePlayerprefs>
 		if (next > PlayerPrefs.GetInt("curlevel",0))
 		{
 			PlayerPrefs.SetInt("curlevel",next);
-		}
-
-		int allstar = 0;
-		for (int i = 0; i < 8; i++)
-		{
-			int stardigits = PlayerPrefs.GetInt("biglevel"+i,0) % 1000000;
-			while (stardigits > 0)
-			{
-				allstar += stardigits % 10;
-				stardigits /= 10;
-			}
-		}
-		int group = PlayerPrefs.GetInt("curlevel",0) / 6;
-		int groupinfo = PlayerPrefs.GetInt("biglevel"+group,0);
-		if (groupinfo / 1000000 == 0 && allstar >= GameData.Load().levellock[group].maxstar)
-		{
-			PlayerPrefs.SetInt("biglevel"+group,groupinfo + 1000000);
 		}
 	}
 

@@ -25,7 +25,5 @@ public enum MenuUIState
 	sale1,
 	sale2,
 	getreward,
-	boxinfo,
-	hitinfo,
-	guide
+	boxinfo
 }

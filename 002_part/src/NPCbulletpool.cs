@@ -10,14 +10,14 @@ public class NPCbulletpool : MonoInstance<NPCbulletpool>
 	{
 		for(int i=0;i<bullets.Count;i++)
 		{
-			if(!bullets[i].gameObject.activeSelf)
+			if(!bullets[i].gameObject.active)
 			{
 				return bullets[i];
 			}
 		}
 		bulletmove bullet=new GameObject("bullet").AddComponent<bulletmove>();
 		bullet.transform.parent=transform;
-		bullet.gameObject.SetActive(false);
+		NGUITools.SetActive(bullet.gameObject,false);
 		bullets.Add(bullet);
 		return bullet;
 	}

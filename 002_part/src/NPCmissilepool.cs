@@ -10,14 +10,14 @@ public class NPCmissilepool : MonoInstance<NPCmissilepool>
 	{
 		for(int i=0;i<missiles.Count;i++)
 		{
-			if(!missiles[i].gameObject.activeSelf)
+			if(!missiles[i].gameObject.active)
 			{
 				return missiles[i];
 			}
 		}
 		missilemove missile=new GameObject("missile").AddComponent<missilemove>();
 		missile.transform.parent=transform;
-		missile.gameObject.SetActive(false);
+		NGUITools.SetActive(missile.gameObject,false);
 		missiles.Add(missile);
 		return missile;
 	}

@@ -8,7 +8,7 @@ public class ShowController : MonoInstance<ShowController>
 	{
 		for(int i=0;i<planes.Length;i++)
 		{
-			planes[i].SetActive(i == index);
+			NGUITools.SetActive(planes[i],i == index);
 		}
 	}
 }

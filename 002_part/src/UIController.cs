@@ -9,12 +9,12 @@ public class UIController : MonoInstance<UIController>
 
 	public void disPlayeraim()
 	{
-		playeraim.SetActive(false);
+		NGUITools.SetActive(playeraim,false);
 	}
 
 	public void appearPlayeraim()
 	{
-		playeraim.SetActive(true);
+		NGUITools.SetActive(playeraim,true);
 	}
 
 	void Update()

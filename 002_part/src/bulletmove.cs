@@ -27,7 +27,7 @@ public class bulletmove : MonoBehaviour
 		{
 			transform.forward=(endpos-transform.position).normalized;
 		}
-		gameObject.SetActive(true);
+		NGUITools.SetActive(gameObject,true);
 	}
 
 	void Update()
@@ -43,19 +43,19 @@ public class bulletmove : MonoBehaviour
 		if(ai!=null)
 		{
 			ai.hurt(damage,shooter);
-			gameObject.SetActive(false);
+			NGUITools.SetActive(gameObject,false);
 			return;
 		}
 		plane_smothfollow player=plane_smothfollow.instance;
 		if(AIPool.ishostile(shooter,-1) && !player.isdie && AIPool.segdis(player.plane_body.position,from,transform.position)<hitradius)
 		{
 			player.hurt(damage,shooter);
-			gameObject.SetActive(false);
+			NGUITools.SetActive(gameObject,false);
 			return;
 		}
 		if(flytime>lifetime)
 		{
-			gameObject.SetActive(false);
+			NGUITools.SetActive(gameObject,false);
 		}
 	}
 }

@@ -43,7 +43,7 @@ public class missilemove : MonoBehaviour
 			aimed.curaimmissilelist.Add(this);
 			aimed.ismissileaim=true;
 		}
-		gameObject.SetActive(true);
+		NGUITools.SetActive(gameObject,true);
 	}
 
 	void Update()
@@ -83,6 +83,6 @@ public class missilemove : MonoBehaviour
 		{
 			aimed.curaimmissilelist.Remove(this);
 		}
-		gameObject.SetActive(false);
+		NGUITools.SetActive(gameObject,false);
 	}
 }

@@ -13,9 +13,6 @@ public class Adunion4Unity
 	public const int IconSize = 96;
 
 	public bool videoIconShown;
-	public string lastFullScreenAd;
-	public int videosPlayed;
-	public int lastRewardShown;
 
 	public void ShowVideoIcon() { videoIconShown = true; }
 	public void ShowVideoIcon(int type) { videoIconShown = true; }
@@ -26,7 +23,7 @@ public class Adunion4Unity
 	public void ShowDelayFullScreen(string adNumber) { SendToGame("ShowDelayFullScreen", adNumber); }
 	public void CancelPauseAd() { SendToGame("CancelPauseAd", null); }
 
-	public void ShowFullScreenAd(string adNumber) { lastFullScreenAd = adNumber; }
+	public void ShowFullScreenAd(string adNumber) { }
 
 	public bool CheckInVideoIconArea()
 	{
@@ -39,12 +36,11 @@ public class Adunion4Unity
 	// The video plays to its end at once; the result reaches the game's callback object.
 	public void ShowVideoAd(string adNumber)
 	{
-		videosPlayed++;
 		SendToGame("handleResult", "1");
 	}
 
-	public void ShowVideoRewardDlg(int num) { lastRewardShown = num; }
-	public void ShowVideoRewardDlg(int num, bool iscoin) { lastRewardShown = num; }
+	public void ShowVideoRewardDlg(int num) { }
+	public void ShowVideoRewardDlg(int num, bool iscoin) { }
 
 	// The store answers unpaid: nothing is bought and AdPayCallback is never called.
 	public void Pay(int id, string payString) { }

@@ -1,4 +1,4 @@
-// Stand-in for the game engine's assets and media components (TextAsset, Texture2D, Animation, AudioSource, Camera) and the Android bridge; no device or art here.
+// Stand-in for the game engine's assets and media components (TextAsset, Texture2D, Animation, AudioSource) and the Android bridge; no device or art here.
 using System;
 using System.Buffers.Binary;
 using System.Collections.Generic;
@@ -10,10 +10,6 @@ namespace UnityEngine
 {
 	public class TextAsset : Object
 	{
-		public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text ?? ""))
-		{
-		}
-
 		internal TextAsset(byte[] bytes)
 		{
 			this.bytes = bytes;
@@ -25,9 +21,7 @@ namespace UnityEngine
 
 	public enum TextureFormat
 	{
-		RGB24,
-		ARGB32,
-		RGBA32
+		RGB24
 	}
 
 	public class Texture2D : Object
@@ -125,13 +119,12 @@ namespace UnityEngine
 		public float speed { get; set; } = 1f;
 	}
 
-	// Animates nothing: Play records what played; isPlaying holds for the clip's length of scaled time.
+	// Animates nothing.
 	public class Animation : Behaviour
 	{
 		[NonSerialized]
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		AnimationClip defaultClip;
-		double playedAt = double.NegativeInfinity;
 
 		public AnimationClip clip
 		{
@@ -151,55 +144,20 @@ namespace UnityEngine
 			}
 		}
 
-		public string lastPlayed { get; private set; }
-		public int playCount { get; private set; }
-		public bool isPlaying => Time.now < playedAt + clip.length;
-
-		public bool Play() => Play(clip.name);
-
-		public bool Play(string animation)
-		{
-			lastPlayed = animation;
-			playCount++;
-			playedAt = Time.now;
-			return true;
-		}
+		public bool Play() => true;
 	}
 
 	public class AudioClip : Object
 	{
-		public float length { get; set; }
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
-		public float volume { get; set; } = 1f;
-		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
-	}
 
-	public class Camera : Behaviour
-	{
-		public float fieldOfView { get; set; } = 60f;
-
-		// The first enabled camera on an active object.
-		public static Camera main
+		public void Play()
 		{
-			get
-			{
-				foreach (GameObject g in PlayerLoop.World)
-				{
-					Camera c = g.GetComponent<Camera>();
-					if (c is not null && c.enabled && g.InHierarchy)
-					{
-						return c;
-					}
-				}
-				return null;
-			}
 		}
 	}
 
@@ -215,7 +173,6 @@ namespace UnityEngine
 		}
 
 		public T Call<T>(string methodName, params object[] args) => default;
-		public T GetStatic<T>(string fieldName) => default;
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

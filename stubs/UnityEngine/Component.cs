@@ -9,11 +9,6 @@ namespace UnityEngine
 	{
 	}
 
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute
-	{
-	}
-
 	public class YieldInstruction
 	{
 	}
@@ -93,6 +88,5 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(string methodName) => PlayerLoop.StopRoutines(r => ReferenceEquals(r.owner, this) && r.name == methodName);
-		public void StopAllCoroutines() => PlayerLoop.StopRoutines(r => ReferenceEquals(r.owner, this));
 	}
 }

@@ -97,12 +97,10 @@ namespace UnityEngine
 			PlayerLoop.World.Add(this);
 		}
 
-		public bool activeSelf => selfActive;
-
 		public bool active
 		{
 			get => InHierarchy;
-			set => SetActive(value);
+			set => ChangeActive(() => selfActive = value);
 		}
 
 		internal bool InHierarchy => selfActive && (transform.parent is null || transform.parent.gameObject.InHierarchy);
@@ -169,8 +167,6 @@ namespace UnityEngine
 			}
 			return list.ToArray();
 		}
-
-		public void SetActive(bool value) => ChangeActive(() => selfActive = value);
 
 		public void SetActiveRecursively(bool state)
 		{

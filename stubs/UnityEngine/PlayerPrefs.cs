@@ -1,6 +1,5 @@
 // Stand-in for the game engine's PlayerPrefs: a flat JSON object in <persistentDataPath>/playerprefs.json, written on every change.
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text.Json;
 
@@ -29,18 +28,9 @@ namespace UnityEngine
 		}
 
 		public static int GetInt(string key, int defaultValue = 0) => Data.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0f) => Data.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => Data.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-		public static bool HasKey(string key) => Data.ContainsKey(key);
 		public static void SetInt(string key, int value) => Set(key, value);
-		public static void SetFloat(string key, float value) => Set(key, value);
 		public static void SetString(string key, string value) => Set(key, value ?? "");
-
-		public static void DeleteKey(string key)
-		{
-			Data.Remove(key);
-			Save();
-		}
 
 		public static void DeleteAll()
 		{
@@ -70,12 +60,6 @@ namespace UnityEngine
 						{
 							w.WriteNumberValue(i);
 						}
-						else if (kv.Value is float f)
-						{
-							// Always with a '.', so the value reads back as a float.
-							string s = float.IsFinite(f) ? f.ToString("R", CultureInfo.InvariantCulture) : "0";
-							w.WriteRawValue(s.Contains('.') || s.Contains('E') ? s : s + ".0");
-						}
 						else
 						{
 							w.WriteStringValue((string)kv.Value);
@@ -104,11 +88,9 @@ namespace UnityEngine
 					{
 						d[e.Name] = e.Value.GetString();
 					}
-					else if (e.Value.ValueKind == JsonValueKind.Number)
+					else if (e.Value.ValueKind == JsonValueKind.Number && e.Value.TryGetInt32(out int i))
 					{
-						string raw = e.Value.GetRawText();
-						bool isFloat = raw.Contains('.') || raw.Contains('e') || raw.Contains('E') || !e.Value.TryGetInt32(out _);
-						d[e.Name] = isFloat ? e.Value.GetSingle() : (object)e.Value.GetInt32();
+						d[e.Name] = i;
 					}
 				}
 			}

@@ -39,11 +39,8 @@ namespace UnityEngine
 
 		public static Vector3 acceleration { get; set; }
 		public static int touchCount => current.Length;
-		public static Touch[] touches => (Touch[])current.Clone();
 		public static Touch GetTouch(int index) => current[index];
-		public static bool GetKeyDown(KeyCode key) => thisFrame.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => thisFrame.Contains(key);
-		public static bool GetKey(KeyCode key) => thisFrame.Contains(key);
 
 		// Host side: touches stay until changed; a pressed key is down and up during the next frame only.
 		public static void SetTouches(params Touch[] touches) => current = touches == null ? new Touch[0] : (Touch[])touches.Clone();
@@ -115,7 +112,6 @@ namespace UnityEngine
 		}
 
 		public static int loadedLevel { get; internal set; }
-		public static bool isPlaying => true;
 
 		// During a frame the load happens at the end of that frame; outside a frame at once.
 		public static void LoadLevel(int index)
@@ -158,7 +154,5 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public static T Load<T>(string path) where T : Object => Load(path) as T;
 	}
 }
