@@ -266,16 +266,24 @@ public class GameFlowTests
 		{
 			Play("ffa 0");
 			EndMatch(TasksController.instance.freeforall, 2, 3, 2, 3, 1, 5, 4);
+			ResultUIFFA ffa = UI.ffaui;
+			string[] rows = ffa.rateinfo.Take(4).Select(r => r.name.text).ToArray();
+			Assert.Equal(new[] { "1. Cobra", "2. Falcon", "3. Viper", "4. You" }, rows);
+			Assert.Equal("100", ffa.explabel.text);
+			Assert.False(ffa.pieceobj.active);
+			// Last of twelve, outside the ten rows shown: the last ratio, 0.4, and no part.
+			TestWorld.Reset();
+			Play("ffa 0");
+			AIPool.instance.spawnplanes(2);
+			EndMatch(TasksController.instance.freeforall, 0, Enumerable.Repeat(1, 22).ToArray());
+			Assert.DoesNotContain(UI.ffaui.rateinfo, r => r.name.text.EndsWith("You"));
+			Assert.Equal("80", UI.ffaui.explabel.text);
+			Assert.False(UI.ffaui.pieceobj.active);
 		}
 		finally
 		{
 			drop.gailv = 25;
 		}
-		ResultUIFFA ffa = UI.ffaui;
-		string[] rows = ffa.rateinfo.Take(4).Select(r => r.name.text).ToArray();
-		Assert.Equal(new[] { "1. Cobra", "2. Falcon", "3. Viper", "4. You" }, rows);
-		Assert.Equal("100", ffa.explabel.text);
-		Assert.False(ffa.pieceobj.active);
 	}
 
 	[Fact]

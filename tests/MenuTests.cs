@@ -153,8 +153,13 @@ public class MenuTests
 	[Fact]
 	public void M3_RankTooLowShowsTheHintAndNoConfirm()
 	{
+		Open(("exp", 500));
+		MenuUIController.instance.enable_garage(2);
+		Assert.False(Lit("lockflag"));
 		Open(("diamond", 100));
-		Do("click downline/storebtn", "click item2");
+		Do("click downline/storebtn", "click needrankbtn");
+		Assert.Equal("Requires the rank of Airman Basic", Text("hitinfoui/infolabel"));
+		Do("click item2");
 		Assert.True(Lit("lockflag"));
 		Do("click buybtn");
 		Assert.Equal("Requires the rank of Airman First Class", Text("hitinfoui/infolabel"));
@@ -227,6 +232,12 @@ public class MenuTests
 		Assert.Equal(MenuUIState.loading, Assert.Single(MenuBackController.instance.prestate));
 		Do("key escape");
 		Assert.Equal(MenuUIState.exitui, State);
+		// Under the first run's guide the home and hangar buttons take no back step, and return.
+		TestWorld.Reset();
+		TestWorld.Load(0);
+		Do("click battlebtn");
+		Assert.True(System.Threading.Tasks.Task.Run(() => Do("click hangarbtn", "click homebtn")).Wait(5000));
+		Assert.Equal(MenuUIState.battleui, State);
 	}
 
 	[Fact]
@@ -292,6 +303,12 @@ public class MenuTests
 		Assert.Equal(0, Prefs.DS_Plane[1].islock);
 		Assert.Equal("MiG-21 Fishbed", Text("planenamelabel"));
 		Assert.False(Shown("guideui"));
+		Prefs.SetExp();
+		Assert.Equal(3, Prefs.GetExp().level);
+		Prefs.allexp = 200000;
+		Prefs.SetExp();
+		Assert.Equal(19, Prefs.GetExp().level);
+		Assert.Equal(180958, PlayerPrefs.GetInt("exp"));
 	}
 
 	[Fact]

@@ -133,6 +133,7 @@ public class WorldTests
 		PlayerLoop.Frame();
 		PlayerLoop.Frame();
 		bulletmove first = Live<bulletmove>(NPCbulletpool.instance).Single();
+		Assert.Equal(Player.machinespeed, first.movespeed);
 		Assert.True(front.transform.InverseTransformPoint(first.transform.position).x > 0);
 		Assert.Empty(Live<missilemove>(NPCmissilepool.instance));
 		front.transform.forward = Vector3.right;

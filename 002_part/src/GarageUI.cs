@@ -235,8 +235,8 @@ public class GarageUI : MonoBehaviour {
 		bool haveup = false;
 
 		for(int i=0;i<10;i++){
-			planebuydata = MenuDataController.instance.PlaneData[i];
-			if(ranklevel >= planebuydata.unlocklevel && MenuPlayerprefs.instance.planehint[i] == 1){
+			plane_buy hintplane = MenuDataController.instance.PlaneData[i];
+			if(ranklevel >= hintplane.unlocklevel && MenuPlayerprefs.instance.planehint[i] == 1){
 				hintflags[i].enabled = true;
 				haveup = true;
 			}else{
@@ -721,6 +721,7 @@ public class GarageUI : MonoBehaviour {
 		if(curselect == -1){
 			curselect = num;
 		}
+		personinfo_show();		//军衔信息先于飞机信息
 		planeinfo_show(curselect);
 		// Re-attaches the selection frame since the selected button may have changed while hidden.
 		selecttra.parent = planebtn[curselect].transform;

@@ -69,11 +69,11 @@ public class JikuCamera : MonoBehaviour
 			if (lerpPercent >= 1)
 				return;
 			
-			rotationY = Mathf.Lerp(lerpRotationY,0,lerpPercent);
         	lerpPercent += Time.deltaTime * 1.5F;
 			
 			if (lerpPercent >= 1)
 		        lerpPercent = 1;
+			rotationY = Mathf.Lerp(lerpRotationY,0,lerpPercent);
 			m_trans.localRotation = Quaternion.AngleAxis(rotationX, Vector3.up);
 		    m_trans.localRotation *= Quaternion.AngleAxis(rotationY, Vector3.left);
 			
@@ -138,6 +138,7 @@ public class JikuCamera : MonoBehaviour
 	
 	public void ResetRotate()
 	{
+		CancelInvoke();		//入场动画未完时不再解锁
 		lockCamera = true;
 		lerpRotationX = rotationX;
 		lerpRotationY = rotationY;

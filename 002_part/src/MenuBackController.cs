@@ -140,11 +140,16 @@ public class MenuBackController : MonoBehaviour {
         {
             AudioController.instance.play(AudioType.UI_BTN);
         }
-        // Keeps pressing back until the main menu is reached. If some state's back step never
-        // leads to mainui, this loop does not end. loading and getreward, for example, do nothing.
+        // Keeps pressing back until the main menu is reached. It stops where a back step changes
+        // nothing: loading and getreward, for example, or while the first-run guide shows.
         while(curstate!=MenuUIState.mainui)
         {
+            MenuUIState laststate = curstate;
             BackFun();
+            if(curstate==laststate)
+            {
+                break;
+            }
         }
     }
 
@@ -159,14 +164,20 @@ public class MenuBackController : MonoBehaviour {
         {
             return;
         }
-        // Goes back step by step, but stops early if the garage comes up along the way. Otherwise
-        // it opens the store from the main menu, with no click sound repeated.
+        // Goes back step by step, but stops early if the garage comes up along the way, or where a
+        // back step changes nothing. Otherwise it opens the store from the main menu, with no click
+        // sound repeated.
         while(curstate!=MenuUIState.mainui)
         {
+            MenuUIState laststate = curstate;
             BackFun();
             if(curstate==MenuUIState.garageui)
             {
                 return;
+            }
+            if(curstate==laststate)
+            {
+                break;
             }
         }
         if(curstate==MenuUIState.mainui)
@@ -227,7 +238,7 @@ public class MenuBackController : MonoBehaviour {
 
    void OnDestroy()
    {
-       if(instance != null)
+       if(instance == this)
         {
             instance = null;
         }

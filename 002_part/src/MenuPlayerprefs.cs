@@ -1082,7 +1082,7 @@ public class MenuPlayerprefs : MonoBehaviour
 		}
 		all = 0;
 		if (level >= 18)
-			level = 18;
+			level = 17;
 		for (int i = 0; i < level + 1; i++)
 		{
 			all = all + playerExp[i];
@@ -1141,7 +1141,7 @@ public class MenuPlayerprefs : MonoBehaviour
 
 	void OnDestroy()
 	{
-		if(instance!=null)
+		if(instance==this)
 		{
 			instance=null;
 		}

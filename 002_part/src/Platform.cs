@@ -451,6 +451,7 @@ public class Platform : MonoBehaviour
 		tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
 		tex.Apply();
 		byte[] screenshot = tex.EncodeToPNG();
+		Destroy(tex);
 
 		// Save to persistentDataPath
 		string imagePath = Application.persistentDataPath + "/" + System.DateTime.Now.ToFileTime() + ".png";

@@ -61,13 +61,12 @@ public partial class ResultUIFFA : MonoBehaviour {
         allfightinfo = AIPool.instance.GetFightInfo();
         allfightinfo.Add(plane_smothfollow.instance.GetPlayerFightinfo());
         sortinfo();
+        ranknum = 4;	// below the ten rows shown: the last reward index
         for (int i = 0; i < 10; ++i) {
             if (i < allfightinfo.Count) {
                 // A planeindex of -1 marks the player's own entry; every other value indexes
                 // GlobalInf.ai_names.
                 if (allfightinfo[i].planeindex == -1) {
-                    // ranknum stays at its field default of 0 when the player falls outside the
-                    // ten rows shown, so that player is rewarded as if first.
                     ranknum = i;
                     rateinfo[i].name.text = (i+1) + ". " + "You";
                     rateinfo[i].bg.spriteName = "JS_wenZiKuangC_TZ";

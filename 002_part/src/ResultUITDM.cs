@@ -72,6 +72,7 @@ public partial class ResultUITDM : MonoBehaviour {
 		frifightinfo.Add(plane_smothfollow.instance.GetPlayerFightinfo());
 
 		sortinfo();
+		ranknum = 4;
 		int enemykillnum = 0;
 		int frikillnum = 0;
 		for (int i = 0; i < 5; ++i) {
@@ -87,8 +88,8 @@ public partial class ResultUITDM : MonoBehaviour {
 				infoLabelsAI[i].death.text = "";
 			}
 
-			// ranknum is the player's place within the friendly team only. It stays 0 if the
-			// player is not in the top five.
+			// ranknum is the player's place within the friendly team only. It stays 4, the last
+			// reward index, if the player is not in the top five.
 			if (i < frifightinfo.Count) {
 				frikillnum += frifightinfo[i].selfinfo.killnum_plane;
 				if (frifightinfo[i].planeindex == -1) {
