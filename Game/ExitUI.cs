@@ -59,7 +59,7 @@ public class ExitUI : MonoBehaviour {
 		if(Platform.IsFullScreenSmallShowing()){		//如果小广告在显示，则隐藏
 			Platform.HideFullScreenSmall();
 		}
-		MonoInstance<AudioController>.instance.play(AudioType.UI_BTN,0);
+		AudioController.instance.play(AudioType.UI_BTN);
 	}
 
 	//设置界面的位置
@@ -73,7 +73,7 @@ public class ExitUI : MonoBehaviour {
 		if(uiobj == null){
 			// Cached on first enable; disable relies on this, so enable must have run before
 			// disable is called.
-			uiobj = (GameObject)this.gameObject;
+			uiobj = gameObject;
 		}
 		init_ui_info();
 		NGUITools.SetActive(uiobj,true);

@@ -99,8 +99,8 @@ public class GameLoad : MonoBehaviour
 		gamebackctl.instance.BackGameUIstate();
 		NGUITools.SetActive(gameObject,false);
 		
-		MonoInstance<AudioController>.instance.play(AudioType.Game_BG);
-		MonoInstance<AudioController>.instance.play(AudioType.Engine);
+		AudioController.instance.play(AudioType.Game_BG);
+		AudioController.instance.play(AudioType.Engine);
 		
 		
 		if (GlobalInf.gamefirst)

@@ -431,7 +431,7 @@ public class GarageUI : MonoBehaviour {
 	//点击升级按钮的回调
 	public void OnClickupgradeBtn(GameObject btn){
 		Debug.Log("QUATABEX-----update");
-		MonoInstance<AudioController>.instance.play(AudioType.UI_BTN,0);
+		AudioController.instance.play(AudioType.UI_BTN);
 		disable(false);
 		MenuUIController.instance.enable_upgradeui(curselect);
 	}
@@ -443,7 +443,7 @@ public class GarageUI : MonoBehaviour {
 		// the confirmation.
 		if(curexpdata.level >= planebuydata.unlocklevel){	//官职大于解锁
 			
-			MonoInstance<AudioController>.instance.play(AudioType.UI_BTN,0);
+			AudioController.instance.play(AudioType.UI_BTN);
 		
 			isshowconform = true;
 			confirmwi.alpha = 1;
@@ -455,7 +455,7 @@ public class GarageUI : MonoBehaviour {
 			MenuBackController.instance.ChangeMenuUIstate(MenuUIState.confirm_buyplane);
 		}else{
 			
-			MonoInstance<AudioController>.instance.play(AudioType.UI_pophit,0);
+			AudioController.instance.play(AudioType.UI_pophit);
 			
 			MenuUIController.instance.enable_hitinfoui(hitinfoid.rank,MenuPlayerprefs.instance.getplayername(planebuydata.unlocklevel-1));
 		}
@@ -501,7 +501,7 @@ public class GarageUI : MonoBehaviour {
 		switch(planebuydata.unlocktype){
 			case 0:
 				if(MenuPlayerprefs.instance.DecDiamond(planebuydata.unlocknum)){
-					MonoInstance<AudioController>.instance.play(AudioType.UI_BUY,0);
+					AudioController.instance.play(AudioType.UI_BUY);
 					
 					MenuPlayerprefs.instance.save_plane_lock(curselect);
 					planelock[curselect].enabled = false;
@@ -509,14 +509,14 @@ public class GarageUI : MonoBehaviour {
 					MenuBackController.instance.BackMenuUIstate();
 				}else{
 					
-					MonoInstance<AudioController>.instance.play(AudioType.UI_BTN1,0);
+					AudioController.instance.play(AudioType.UI_BTN1);
 					
 					MenuUIController.instance.enable_chargeui(1);
 				}
 				break;
 			case 1:
 				if(MenuPlayerprefs.instance.DecMoney(planebuydata.unlocknum)){
-					MonoInstance<AudioController>.instance.play(AudioType.UI_BUY,0);
+					AudioController.instance.play(AudioType.UI_BUY);
 					
 					MenuPlayerprefs.instance.save_plane_lock(curselect);
 					planelock[curselect].enabled = false;
@@ -524,14 +524,14 @@ public class GarageUI : MonoBehaviour {
 					MenuBackController.instance.BackMenuUIstate();
 				}else{
 					
-					MonoInstance<AudioController>.instance.play(AudioType.UI_BTN1,0);
+					AudioController.instance.play(AudioType.UI_BTN1);
 					
 					MenuUIController.instance.enable_chargeui(0);
 				}
 				break;
 			case 2:
 				if(MenuPlayerprefs.instance.DecPiece(curpiece.id,planebuydata.unlocknum)){
-					MonoInstance<AudioController>.instance.play(AudioType.UI_BUY,0);
+					AudioController.instance.play(AudioType.UI_BUY);
 					
 					MenuPlayerprefs.instance.save_plane_lock(curselect);
 					// Parts purchases also save a flag for the part used.
@@ -541,7 +541,7 @@ public class GarageUI : MonoBehaviour {
 					MenuBackController.instance.BackMenuUIstate();
 				}else{
 					
-					MonoInstance<AudioController>.instance.play(AudioType.UI_pophit,0);
+					AudioController.instance.play(AudioType.UI_pophit);
 					
 					MenuUIController.instance.enable_getpieceui(curpiece);
 				}
@@ -556,7 +556,7 @@ public class GarageUI : MonoBehaviour {
 		if(planebuydata.unlocktype == 2)
 		{
 			MenuUIController.instance.enable_getpieceui(curpiece);
-			MonoInstance<AudioController>.instance.play(AudioType.UI_BTN,0);
+			AudioController.instance.play(AudioType.UI_BTN);
 		}
 	}
 	
@@ -569,7 +569,7 @@ public class GarageUI : MonoBehaviour {
 		}
 		isshowconform = false;
 		
-		MonoInstance<AudioController>.instance.play(AudioType.UI_BTN,0);
+		AudioController.instance.play(AudioType.UI_BTN);
 		// Plays the popup animation backwards from its end, then hides it once the clip length has
 		// passed.
 		confirmani["PopWinAnimation"].time = confirmani.clip.length;
@@ -592,7 +592,7 @@ public class GarageUI : MonoBehaviour {
 		}
 		scrollmoveflag = true;
 		
-		MonoInstance<AudioController>.instance.play(AudioType.UI_BTN1,0);
+		AudioController.instance.play(AudioType.UI_BTN1);
 		starttime = Time.time;
 		intaltime = 0.5f;
 		scrollrate = -0.8f/2;
@@ -613,7 +613,7 @@ public class GarageUI : MonoBehaviour {
 		}
 		scrollmoveflag = true;
 		
-		MonoInstance<AudioController>.instance.play(AudioType.UI_BTN1,0);
+		AudioController.instance.play(AudioType.UI_BTN1);
 		starttime = Time.time;
 		intaltime = 0.5f;
 		scrollrate = 0.8f/2;
@@ -643,7 +643,7 @@ public class GarageUI : MonoBehaviour {
 		{
 			return;
 		}
-		MonoInstance<AudioController>.instance.play(AudioType.UI_BTN,0);
+		AudioController.instance.play(AudioType.UI_BTN);
 		selecttra.parent = planebtn[index].transform;				//设置选框父节点
 		selecttra.localPosition = Vector3.zero;						//设置选框位置
 		curselect = index;											//设置当前新选中飞机
@@ -680,7 +680,7 @@ public class GarageUI : MonoBehaviour {
 	public void backshowarea(GameObject btn){
 		Debug.Log("QUATABEX-----backShowArea");
 		
-		MonoInstance<AudioController>.instance.play(AudioType.UI_BTN1,0);
+		AudioController.instance.play(AudioType.UI_BTN1);
 		
 		MenuBackController.instance.BackMenuUIstate();
 		
@@ -696,7 +696,7 @@ public class GarageUI : MonoBehaviour {
 	public void OnClickjunxianBtn(GameObject btn){
 		Debug.Log("QUATABEX-----junxian");
 		
-		MonoInstance<AudioController>.instance.play(AudioType.UI_BTN,0);
+		AudioController.instance.play(AudioType.UI_BTN);
 		
 		MenuUIController.instance.enable_junxianui();
 	}
@@ -714,7 +714,7 @@ public class GarageUI : MonoBehaviour {
 		IMO.GalriTraUtils.THIS.temp = 1;
 		AdVedioCallBack.Instance.SetCallback(MenuPlayerprefs.instance.VideoCallBackCoin);
 		if(uiobj == null){
-			uiobj = (GameObject)this.gameObject;
+			uiobj = gameObject;
 		}
 		NGUITools.SetActive(uiobj,true);
 		

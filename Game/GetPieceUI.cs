@@ -67,7 +67,7 @@ public class GetPieceUI : MonoBehaviour {
 		}
 
 		if(objui == null){
-			objui = (GameObject)this.gameObject;
+			objui = gameObject;
 		}
 
 		objui.SetActiveRecursively(true);
@@ -92,7 +92,7 @@ public class GetPieceUI : MonoBehaviour {
 		}
 		isshow = false;
 
-		MonoInstance<AudioController>.instance.play(AudioType.UI_BTN,0);
+		AudioController.instance.play(AudioType.UI_BTN);
 
 		scaleanima["PopWinAnimation"].time = scaleanima.clip.length;
 		scaleanima["PopWinAnimation"].speed = -1;

@@ -267,7 +267,7 @@ public class MainUI : MonoBehaviour
             {
                intersec = 0;
             }
-            caltime = (int)saletime-intersec;
+            caltime = saletime-intersec;
             if(caltime>0)
             {
                 NGUITools.SetActive(saleobj,true);
@@ -657,7 +657,7 @@ public class MainUI : MonoBehaviour
         AdVedioCallBack.Instance.SetCallback(MenuPlayerprefs.instance.VideoCallBackGem);
         if(uiobj==null)
         {
-            uiobj=this.gameObject;
+            uiobj=gameObject;
         }
         NGUITools.SetActive(uiobj,true);
         init_ui_info();

@@ -1112,7 +1112,7 @@ public class MenuPlayerprefs : MonoBehaviour
 	{
 		// This divides by maxenergy, so it must not run before readBaseData sets it. A maxenergy
 		// of 0 gives infinity or NaN.
-		return ((float)allenergy) / ((float)maxenergy);
+		return (float)allenergy / maxenergy;
 	}
 	//清空玩家信息数据
 	public void DelAll()
@@ -1122,7 +1122,7 @@ public class MenuPlayerprefs : MonoBehaviour
 	//返回减少了的最大体力值
 	public int GetDelEnergy()
 	{
-		return this.maxenergy - this.allenergy;
+		return maxenergy - allenergy;
 	}
 	//设置免费金币
 	public void Setfirstmoregame()

@@ -34,7 +34,7 @@ public partial class ResultUIFFA : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		mainbtn.onClick = this.OnClickmainBtn;
+		mainbtn.onClick = OnClickmainBtn;
 	}
 	
 	// Update is called once per frame
@@ -307,12 +307,12 @@ public partial class ResultUIFFA : MonoBehaviour {
         Adunion4Unity.Instance.ShowVideoIcon();
         if(pauseobj == null)
         {
-            pauseobj = this.gameObject;
+            pauseobj = gameObject;
         }
         NGUITools.SetActive(pauseobj,true);
 		init_ui_info();
 
-		MonoInstance<AudioController>.instance.play(AudioType.UI_gameover_suc);
+		AudioController.instance.play(AudioType.UI_gameover_suc);
 		colliderwi.alpha = 1.0f;
 		// The collider widget stays visible for half a second before the ads appear.
 		Invoke("showad",0.5f);

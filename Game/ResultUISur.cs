@@ -31,7 +31,7 @@ public partial class ResultUISur : MonoBehaviour {
     public int coins;
 	// Use this for initialization
 	void Start () {
-		mainbtn.onClick = this.OnClickmainBtn;
+		mainbtn.onClick = OnClickmainBtn;
 	}
 	
 	// Update is called once per frame
@@ -74,7 +74,7 @@ public partial class ResultUISur : MonoBehaviour {
 		// The success sound plays only when more than three waves were finished.
 		if(finishwave > 3)
 		{
-			MonoInstance<AudioController>.instance.play(AudioType.UI_gameover_suc);
+			AudioController.instance.play(AudioType.UI_gameover_suc);
 		}
 
 		rewardShow();
@@ -243,7 +243,7 @@ public partial class ResultUISur : MonoBehaviour {
         Adunion4Unity.Instance.ShowVideoIcon();
         if(pauseobj == null)
         {
-            pauseobj = this.gameObject;
+            pauseobj = gameObject;
         }
         NGUITools.SetActive(pauseobj,true);
 		initinfo();

@@ -42,7 +42,7 @@ public partial class ResultUITDM : MonoBehaviour {
     public int coins;
 	// Use this for initialization
 	void Start () {
-		mainbtn.onClick = this.OnClickmainBtn;
+		mainbtn.onClick = OnClickmainBtn;
 	}
 	
 	// Update is called once per frame
@@ -359,7 +359,7 @@ public partial class ResultUITDM : MonoBehaviour {
         Adunion4Unity.Instance.ShowVideoIcon();
         if(pauseobj == null)
         {
-            pauseobj = this.gameObject;
+            pauseobj = gameObject;
         }
         NGUITools.SetActive(pauseobj,true);
 		init_ui_info();

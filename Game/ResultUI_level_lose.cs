@@ -131,7 +131,7 @@ public class ResultUI_level_lose : MonoBehaviour {
 
 		
 		initinfo();
-		MonoInstance<AudioController>.instance.play(AudioType.UI_gameover_fail);
+		AudioController.instance.play(AudioType.UI_gameover_fail);
 		
 		if(showguide){
 			// In the guide the ad is skipped and colliderwi is hidden at once; otherwise
@@ -141,7 +141,7 @@ public class ResultUI_level_lose : MonoBehaviour {
 			GamePlayerprefs.instance.set_popsaleflag();
 		}else{
 			colliderwi.alpha = 1;
-			this.Invoke("showAD",0.5f);
+			Invoke("showAD",0.5f);
 		}
 	}
 	
@@ -166,7 +166,7 @@ public class ResultUI_level_lose : MonoBehaviour {
 			currankflag.SetDimensions(56,48);
 			nextrankflag.SetDimensions(56,48);
 		}else{
-			expslider.value = (float)tempexp.curexp/(float)tempexp.maxexp;
+			expslider.value = (float)tempexp.curexp/tempexp.maxexp;
 			exp_label.text = string.Empty+tempexp.curexp+"/"+tempexp.maxexp;
 			currankflag.spriteName = string.Empty+tempexp.level+"."+tempexp.name;
 			nextrankflag.spriteName = string.Empty+(tempexp.level+1)+"."+tempexp.nextname;

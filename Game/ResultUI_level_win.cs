@@ -101,7 +101,7 @@ public class ResultUI_level_win : MonoBehaviour {
 			if(starshowflag[i]){
 				starshowflag[i] = false;
 				upstarflag[i].enabled = true;
-				MonoInstance<AudioController>.instance.play(AudioType.UI_star);
+				AudioController.instance.play(AudioType.UI_star);
 			}
 		}
 		
@@ -134,10 +134,10 @@ public class ResultUI_level_win : MonoBehaviour {
 		
 		// Started before init_ui_info fills starshowflag. This works only because the first star
 		// check comes after a 0.3 s wait.
-		this.StartCoroutine("ShowStar");
+		StartCoroutine("ShowStar");
 		
 		init_ui_info();
-		MonoInstance<AudioController>.instance.play(AudioType.UI_gameover_suc);
+		AudioController.instance.play(AudioType.UI_gameover_suc);
 		
 		colliderwi.alpha = 1;
 	}
@@ -339,7 +339,7 @@ public class ResultUI_level_win : MonoBehaviour {
 			currankflag.SetDimensions(56,48);
 			nextrankflag.SetDimensions(56,48);
 		}else{
-			expslider.value = (float)tempexp.curexp/(float)tempexp.maxexp;
+			expslider.value = (float)tempexp.curexp/tempexp.maxexp;
 			exp_label.text = string.Empty+tempexp.curexp+"/"+tempexp.maxexp;
 			currankflag.spriteName = string.Empty+tempexp.level+"."+tempexp.name;
 			nextrankflag.spriteName = string.Empty+(tempexp.level+1)+"."+tempexp.nextname;

@@ -82,14 +82,14 @@ public class ShowPieceUI : MonoBehaviour {
 		
 		isshow = false;
 		
-		MonoInstance<AudioController>.instance.play(AudioType.UI_BTN);
+		AudioController.instance.play(AudioType.UI_BTN);
 		
 		// Plays the open animation backwards from its end, then disables once it has finished.
 		scaleanima["PopWinAnimation"].time = scaleanima.clip.length;
 		scaleanima["PopWinAnimation"].speed = -1;
 		scaleanima.Play();
 		
-		this.Invoke("disable",scaleanima.clip.length);
+		Invoke("disable",scaleanima.clip.length);
 	}
 	
 	public void disable(){

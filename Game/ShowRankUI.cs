@@ -68,7 +68,7 @@ public class ShowRankUI : MonoBehaviour {
 		scaleanima["PopWinAnimation"].speed = -1;
 		scaleanima.Play();
 		
-		this.Invoke("disable",scaleanima.clip.length);
+		Invoke("disable",scaleanima.clip.length);
 	}
 	
 	public void disable(){

@@ -16,7 +16,7 @@ public class TickMove : MonoBehaviour {
 	public bool isspeed;
 	
 	void Start () {
-		m_transform = this.transform;
+		m_transform = transform;
 	}
 	
 	public void scrollmove(float val){
