@@ -140,7 +140,7 @@ public class AI_plane:AIController
 		else
 		{
 			ishavescale=false;
-			bodyself.transform.localScale=new Vector3(1f,1f,1f);
+			bodyself.localScale=new Vector3(1f,1f,1f);
 		}
 
 
@@ -219,7 +219,7 @@ public class AI_plane:AIController
 
 		movetotarget();//飞机的移动和位移动作
 
-		youdaodanFire();
+		checkyoudaodan();
 	}
 
 
@@ -231,7 +231,7 @@ public class AI_plane:AIController
 
 
 		// diedtime is not advanced here, so the explosion fires the first frame it passes 4;
-		// isexplo keeps it to one trigger per death.
+		// isexplo, cleared only in init_plane, keeps it to one trigger per plane.
 		if(diedtime>4 && !isexplo)
 		{//飞机死亡一段时间后再爆炸
 			isexplo=true;
@@ -245,7 +245,7 @@ public class AI_plane:AIController
 		}
 	}
 
-	public void youdaodanFire()
+	public void checkyoudaodan()
 	{//释放诱导弹（干扰敌方的导弹）
 		if(!havemiss)
 		{
@@ -354,7 +354,7 @@ public class AI_plane:AIController
 
 		// The point sits opposite the unit direction at distance patroldis; for example angle 0
 		// and patroldis 500 gives patrolpoint plus (-500, h, 0), with h from -30 to 29.
-		tempcalpos=patrolpoint+-tempcaldir*patroldis+Vector3.up*UnityEngine.Random.Range(-30,30);
+		tempcalpos=patrolpoint-tempcaldir*patroldis+Vector3.up*UnityEngine.Random.Range(-30,30);
 
 		return tempcalpos;
 	}
@@ -529,7 +529,7 @@ public class AI_plane:AIController
 			// The evade point lies on the same side, above or below, as the plane, but toward the
 			// target's rear: a full FightDistance sideways and a fifth of it vertically and
 			// backward.
-			curTargetPos=targetTrans.position+Mathf.Sign(inversepos.x)*targetTrans.right*FightDistance*1f+Mathf.Sign(inversepos.y)*Vector3.up*FightDistance*0.2f-Mathf.Sign(inversepos.z)*targetTrans.forward*FightDistance*0.2f;
+			curTargetPos=targetTrans.position+Mathf.Sign(inversepos.x)*targetTrans.right*FightDistance+Mathf.Sign(inversepos.y)*Vector3.up*FightDistance*0.2f-Mathf.Sign(inversepos.z)*targetTrans.forward*FightDistance*0.2f;
 
 			if(curTargetPos.y<450f||curTargetPos.y>2000f)
 			{
@@ -658,7 +658,7 @@ public class AI_plane:AIController
 	{//飞机的移动和旋转
 		m_transform.Translate(0,0,AIspeed*Time.deltaTime);
 		tempdir=m_transform.InverseTransformPoint(curTargetPos);
-		m_transform.rotation=Quaternion.Slerp(m_transform.rotation,Quaternion.LookRotation((curTargetPos-m_transform.position)),Time.deltaTime*rotatediss);
+		m_transform.rotation=Quaternion.Slerp(m_transform.rotation,Quaternion.LookRotation(curTargetPos-m_transform.position),Time.deltaTime*rotatediss);
 
 		curangleZ=bodyself.localEulerAngles.z;
 		// Bank angle scales with sideways offset: full maxangleZ past 50 units, proportional
@@ -736,6 +736,6 @@ public class AI_plane:AIController
 		{
 			scale_ratio=1;
 		}
-		bodyself.transform.localScale=new Vector3(scale_ratio,scale_ratio,scale_ratio);
+		bodyself.localScale=new Vector3(scale_ratio,scale_ratio,scale_ratio);
 	}
 }

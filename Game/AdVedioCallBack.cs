@@ -22,8 +22,8 @@ public class AdVedioCallBack : MonoBehaviour {
 		if (!string.IsNullOrEmpty( result))
 		{
 			// int.Parse throws on non-numeric text; only exactly 1 runs the callback.
-			int reult = int.Parse(result);
-			if (reult == 1)
+			int resultCode = int.Parse(result);
+			if (resultCode == 1)
 			{
 				Debug.Log("+++AdVedioCallBack");
 				if(callback!=null)
@@ -50,8 +50,8 @@ public class AdVedioCallBack : MonoBehaviour {
 		}
 		// Uses unscaled real time, so the wait still runs while Time.timeScale is zero; "11" waits
 		// 5 s, "12" 3.6 s, any other 0.2 s.
-		float realTime = Time.realtimeSinceStartup + waitTime;
-		while(Time.realtimeSinceStartup < realTime){
+		float endTime = Time.realtimeSinceStartup + waitTime;
+		while(Time.realtimeSinceStartup < endTime){
 			yield return 0;
 		}
 		Adunion4Unity.Instance.ShowFullScreenAd(adNumber);

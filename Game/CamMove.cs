@@ -29,7 +29,7 @@ public class CamMove : MonoBehaviour
 	
 	bool diedflag;
 	
-	Vector3 forwardtemp;
+	Vector3 sidedir;
 	
 	Vector3 dircam;
 	
@@ -130,24 +130,24 @@ public class CamMove : MonoBehaviour
 		if (isdied)
 			return;
 		isdied = true;
-		forwardtemp = body.right;
-		if (forwardtemp.y > 0)
+		sidedir = body.right;
+		if (sidedir.y > 0)
 		{
-			forwardtemp.y = 0;
-			forwardtemp = - forwardtemp.normalized;
+			sidedir.y = 0;
+			sidedir = - sidedir.normalized;
 			rotatespeed = -20;
 		}
 		else
 		{
-			forwardtemp.y = 0;
-			forwardtemp = forwardtemp.normalized;
+			sidedir.y = 0;
+			sidedir = sidedir.normalized;
 			rotatespeed = 20;
 		}
 		UIController.instance.disPlayeraim();
 		plane_smothfollow.instance.set_speedpos();
 		startpos = camtra.position;
 		movetime = 0f;
-		dircam = body.position + Vector3.up * 30 + forwardtemp*50 - camtra.position;
+		dircam = body.position + Vector3.up * 30 + sidedir*50 - camtra.position;
 		lookpos = camtra.parent.position;
 		diedflag = true;
 		

@@ -4,7 +4,7 @@ public class CamRotate : MonoBehaviour
 {
 	bool isDrag;
 	
-	Vector2 dragDeta;
+	Vector2 dragDelta;
 	
 	public UIEventListener rotateAreaBtn;
 	
@@ -27,19 +27,19 @@ public class CamRotate : MonoBehaviour
 	{
 		if (isDrag )
 		{
-			tempTarget.localRotation = Quaternion.Euler(tempTarget.localEulerAngles.x,Mathf.Lerp(tempTarget.localEulerAngles.y,tempTarget.localEulerAngles.y + dragDeta.x*3,Time.deltaTime*8),tempTarget.localEulerAngles.z);
+			tempTarget.localRotation = Quaternion.Euler(tempTarget.localEulerAngles.x,Mathf.Lerp(tempTarget.localEulerAngles.y,tempTarget.localEulerAngles.y + dragDelta.x*3,Time.deltaTime*8),tempTarget.localEulerAngles.z);
 		}
 	}
 	
-	public void OnDragCam(GameObject obj, Vector2 deta)
+	public void OnDragCam(GameObject obj, Vector2 delta)
 	{
-		dragDeta = deta;
+		dragDelta = delta;
 		isDrag = true;
 	}
 	
 	public void OnPressArea(GameObject obj,bool press)
 	{
 		if (!press)
-			dragDeta = Vector2.zero;
+			dragDelta = Vector2.zero;
 	}
 }

@@ -15,7 +15,7 @@ public class ChallengeUI : MonoBehaviour
 	//点击挑战：混战、团队战或生存，difficulty 0-2
 	public void startchallenge(GlobalInf.GameMode mode,int difficulty)
 	{
-		GlobalInf.chanllenge_mode = difficulty;
+		GlobalInf.challenge_mode = difficulty;
 		GlobalInf.gamefirst = false;
 		MenuUIController.instance.startgame(mode);
 	}

@@ -11,7 +11,7 @@ public class DoodlePreferences
 	
 	private static int OnSaleBuyCount;
 	
-	private static bool initiliazed = false;
+	private static bool initialized = false;
 
 	public static long GetTimeOnSaleLeft()
 	{
@@ -20,11 +20,11 @@ public class DoodlePreferences
 
 	public static void init()
 	{
-		if (initiliazed)
+		if (initialized)
 		{
 			return;
 		}
-		initiliazed = true;
+		initialized = true;
 		isFirstOpen = PlayerPrefs.GetInt("firstOpen", 1) == 1;
 		if (isFirstOpen)
 		{
@@ -50,7 +50,7 @@ public class DoodlePreferences
 
 	public static int GetOnSaleBuyCount()
 	{
-		if (!initiliazed)
+		if (!initialized)
 		{
 			init();
 		}
@@ -59,7 +59,7 @@ public class DoodlePreferences
 
 	public static void SetOnSaleBuyCount(int count)
 	{
-		if (!initiliazed)
+		if (!initialized)
 		{
 			init();
 		}

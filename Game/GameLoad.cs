@@ -43,11 +43,11 @@ public class GameLoad : MonoBehaviour
 	
 	IEnumerator lightmove()
 	{
-		float i  = 0;
-		while ( i < 0.5f)
+		float t  = 0;
+		while ( t < 0.5f)
 		{
 			yield return 0;
-			i += Time.deltaTime;
+			t += Time.deltaTime;
 		}
 		lightmoveflag = true;
 		

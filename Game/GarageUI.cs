@@ -72,7 +72,7 @@ public class GarageUI : MonoBehaviour {
 	public Transform selecttra;
 
 	private bool scrollmoveflag = false;
-	private float starttime,intaltime;
+	private float starttime,intervaltime;
 	private float endval,scrollrate;
 
 	//属性条
@@ -103,18 +103,18 @@ public class GarageUI : MonoBehaviour {
 	//飞机属性值
 	private int[] speed = new int[]{160,172,176,180,186,188,192,194,198,200};
 	private int[] steer = new int[]{20,26,34,39,46,54,59,64,70,76};
-	private int[] handing = new int[]{30,32,35,39,41,46,52,58,65,70};
+	private int[] handling = new int[]{30,32,35,39,41,46,52,58,65,70};
 
 	//飞机属性条
 	private float[] hpscroll = new float[]{0.3f,0.35f,0.4f,0.45f,0.5f,0.55f,0.65f,0.75f,0.85f,0.95f};
 	private float[] speedscroll = new float[]{0.2f,0.3f,0.4f,0.45f,0.52f,0.6f,0.75f,0.8f,0.85f,0.9f};
 	private float[] steeringscroll = new float[]{0.5f,0.55f,0.6f,0.65f,0.7f,0.75f,0.8f,0.85f,0.9f,0.95f};
-	private float[] handingscroll = new float[]{0.3f,0.4f,0.45f,0.48f,0.52f,0.55f,0.6f,0.65f,0.7f,0.8f};
+	private float[] handlingscroll = new float[]{0.3f,0.4f,0.45f,0.48f,0.52f,0.55f,0.6f,0.65f,0.7f,0.8f};
 
-	private string[] weapoonname = new string[]{"Plate Armour","Machine Gun","Long-Range Missile","Multiple Target Missile","Missile lure"};	//武器名字提示
+	private string[] weaponname = new string[]{"Plate Armour","Machine Gun","Long-Range Missile","Multiple Target Missile","Missile lure"};	//武器名字提示
 
 	//是否显示
-	private bool isshowconform = false;		//判断是否显示购买确定框，用于返回
+	private bool isshowconfirm = false;		//判断是否显示购买确定框，用于返回
 
 	/// <summary>
 	/// -1 means no plane is chosen yet; enable then takes the passed index, otherwise the last
@@ -142,7 +142,7 @@ public class GarageUI : MonoBehaviour {
 		backshowbtn.onClick = backshowarea;	//返回按钮回调
 
 		piecebtn.onClick = OnClickpiecebtn;	//点击碎片提示按钮的回调
-		needrankbtn.onClick = OnClikneedrankbtn;	//点击军衔按钮的回调
+		needrankbtn.onClick = OnClickneedrankbtn;	//点击军衔按钮的回调
 
 		for(int i=0;i<weaponbtn.Length;i++)		//点击武器按钮的回调
 		{
@@ -193,7 +193,7 @@ public class GarageUI : MonoBehaviour {
 				scrollmoveflag = false;
 				return;
 			}
-			if((Time.time - starttime) < intaltime)		//执行定时器
+			if((Time.time - starttime) < intervaltime)		//执行定时器
 			{
 				planescroll.value += Time.deltaTime*scrollrate;
 				// Stops the glide once it has moved further than one step from the target, as a
@@ -218,7 +218,7 @@ public class GarageUI : MonoBehaviour {
 			scrollsp[0].fillAmount = Mathf.Lerp(scrollsp[0].fillAmount,hpscroll[curselect],5*Time.deltaTime);	//hp滑动条滑动
 			scrollsp[1].fillAmount = Mathf.Lerp(scrollsp[1].fillAmount,speedscroll[curselect],5*Time.deltaTime);	//速度滑动条滑动
 			scrollsp[2].fillAmount = Mathf.Lerp(scrollsp[2].fillAmount,steeringscroll[curselect],5*Time.deltaTime);//平稳滑动条滑动
-			scrollsp[3].fillAmount = Mathf.Lerp(scrollsp[3].fillAmount,handingscroll[curselect],5*Time.deltaTime);	//操控滑动条滑动
+			scrollsp[3].fillAmount = Mathf.Lerp(scrollsp[3].fillAmount,handlingscroll[curselect],5*Time.deltaTime);	//操控滑动条滑动
 
 			if(time_showinfo>1f){
 				showinfoscroll = false;
@@ -326,7 +326,7 @@ public class GarageUI : MonoBehaviour {
 		// Speed is stored per second and shown ×3.6, e.g. 160 → 576.
 		valuelabel[1].text = ""+(int)(speed[planeindex]*3.6f);
 		valuelabel[2].text = ""+steer[planeindex];
-		valuelabel[3].text = ""+handing[planeindex];
+		valuelabel[3].text = ""+handling[planeindex];
 		showinfoscroll = true;	//滚动条允许滚动
 		time_showinfo = 0;
 
@@ -445,7 +445,7 @@ public class GarageUI : MonoBehaviour {
 			
 			AudioController.instance.play(AudioType.UI_BTN);
 		
-			isshowconform = true;
+			isshowconfirm = true;
 			confirmwi.alpha = 1;
 			confirmani["PopWinAnimation"].time = 0;
 			confirmani["PopWinAnimation"].speed = 1;
@@ -462,7 +462,7 @@ public class GarageUI : MonoBehaviour {
 	}
 	
 	//点击军衔按钮的回调
-	public void OnClikneedrankbtn(GameObject btn){
+	public void OnClickneedrankbtn(GameObject btn){
 		Debug.Log("QUATABEX-----needrank");
 		if(planebuydata.unlocklevel == -1){
 			MenuUIController.instance.enable_hitinfoui(hitinfoid.rank,MenuPlayerprefs.instance.getplayername(0));
@@ -476,19 +476,19 @@ public class GarageUI : MonoBehaviour {
 		Debug.Log("QUATABEX-----weapon");
 		switch(btn.name){
 			case "weapon0":
-				MenuUIController.instance.enable_hitinfoui(hitinfoid.garageweapon,weapoonname[0]);
+				MenuUIController.instance.enable_hitinfoui(hitinfoid.garageweapon,weaponname[0]);
 				break;
 			case "weapon1":
-				MenuUIController.instance.enable_hitinfoui(hitinfoid.garageweapon,weapoonname[1]);
+				MenuUIController.instance.enable_hitinfoui(hitinfoid.garageweapon,weaponname[1]);
 				break;
 			case "weapon2":
-				MenuUIController.instance.enable_hitinfoui(hitinfoid.garageweapon,weapoonname[2]);
+				MenuUIController.instance.enable_hitinfoui(hitinfoid.garageweapon,weaponname[2]);
 				break;
 			case "weapon3":
-				MenuUIController.instance.enable_hitinfoui(hitinfoid.garageweapon,weapoonname[3]);
+				MenuUIController.instance.enable_hitinfoui(hitinfoid.garageweapon,weaponname[3]);
 				break;
 			case "weapon4":
-				MenuUIController.instance.enable_hitinfoui(hitinfoid.garageweapon,weapoonname[4]);
+				MenuUIController.instance.enable_hitinfoui(hitinfoid.garageweapon,weaponname[4]);
 				break;
 		}
 	}
@@ -564,10 +564,10 @@ public class GarageUI : MonoBehaviour {
 	public void OnClickclosebtn(GameObject btn){
 		Debug.Log("QUATABEX-----close");
 		// Ignores repeat taps while the closing animation is already running.
-		if(!isshowconform){
+		if(!isshowconfirm){
 			return;
 		}
-		isshowconform = false;
+		isshowconfirm = false;
 		
 		AudioController.instance.play(AudioType.UI_BTN);
 		// Plays the popup animation backwards from its end, then hides it once the clip length has
@@ -594,13 +594,13 @@ public class GarageUI : MonoBehaviour {
 		
 		AudioController.instance.play(AudioType.UI_BTN1);
 		starttime = Time.time;
-		intaltime = 0.5f;
+		intervaltime = 0.5f;
 		scrollrate = -0.8f/2;
 		endval = planescroll.value - scrollstep;
 		// Near the start the move is shortened: time is scaled by the distance left, e.g. value
 		// 0.1 → 0.25 s, ending at 0.
 		if(planescroll.value < scrollstep){
-			intaltime = planescroll.value/scrollstep * intaltime;
+			intervaltime = planescroll.value/scrollstep * intervaltime;
 			endval = 0f;
 		}
 	}
@@ -615,12 +615,12 @@ public class GarageUI : MonoBehaviour {
 		
 		AudioController.instance.play(AudioType.UI_BTN1);
 		starttime = Time.time;
-		intaltime = 0.5f;
+		intervaltime = 0.5f;
 		scrollrate = 0.8f/2;
 		endval = planescroll.value + scrollstep;
 		// Mirrors the previous-button case at the 1.0 end.
 		if(1f-planescroll.value < scrollstep){
-			intaltime = (1f-planescroll.value)/scrollstep * intaltime;
+			intervaltime = (1f-planescroll.value)/scrollstep * intervaltime;
 			endval = 1f;
 		}
 	}

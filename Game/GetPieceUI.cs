@@ -28,13 +28,12 @@ public class GetPieceUI : MonoBehaviour {
 		levellist = MenuDataController.instance.Getpiecelevel(pd.id);
 		challengelist = MenuDataController.instance.Getpiecechallenge(pd.id);
 
-		gotoinfo temp;
-		temp = new gotoinfo();
-		temp.islock = false;
-		temp.curlv = -5;
+		gotoinfo endless = new gotoinfo();
+		endless.islock = false;
+		endless.curlv = -5;
 		// The entry with curlv -5 stands for endless mode and always comes after the normal
 		// levels, before the challenges.
-		levellist.Add(temp);	//无限模式
+		levellist.Add(endless);	//无限模式
 
 		for(int i=0;i<challengelist.Count;i++){
 			levellist.Add(challengelist[i]);
@@ -55,9 +54,9 @@ public class GetPieceUI : MonoBehaviour {
 				havelist[i].enable(levellist[i]);
 			}
 		}
-		int num = havelist.Count;
+		int oldcount = havelist.Count;
 		if(havelist.Count > levellist.Count){
-			for(int i=levellist.Count;i<num;i++){
+			for(int i=levellist.Count;i<oldcount;i++){
 				// Always removes at the same index, because each removal shifts the next surplus
 				// row into it.
 				tempgoto = havelist[levellist.Count];

@@ -45,7 +45,7 @@ public class GlobalInf
 	public static bool gameover = false;
 	public static CtrlType PlaneCtrlType = CtrlType.joystick;
 	public static int CurrentLevel = 0;
-	public static int chanllenge_mode = 0;
+	public static int challenge_mode = 0;
 	public static QualityKind CurrentQuality = QualityKind.Middle;
 	public static string[] ai_names = new string[]
 	{

@@ -61,7 +61,7 @@ public class MainUI : MonoBehaviour
     /// </summary>
     int saletime = 48 * 3600;
     bool showsaletime = false;
-    long sale_sarttime;
+    long sale_starttime;
     long curtime;
     int intersec;
     /// <summary>
@@ -194,7 +194,6 @@ public class MainUI : MonoBehaviour
     public void changePlane()
     {
         CurPlane = MenuPlayerprefs.instance.StartPlane;
-        Planelist = new List<int>();
         Planelist = MenuPlayerprefs.instance.GetUnlockPlane();
 
         int left;
@@ -251,10 +250,10 @@ public class MainUI : MonoBehaviour
         if(MenuPlayerprefs.instance.saleid==0 || MenuPlayerprefs.instance.saleid==2)
         {
         
-            sale_sarttime = Int64.Parse(MenuPlayerprefs.instance.SaleStartTime);
+            sale_starttime = Int64.Parse(MenuPlayerprefs.instance.SaleStartTime);
             // A stored start time of 1 is treated as "not started yet", so save_sale(0) is called
-            // to record the start. sale_sarttime itself is not re-read here.
-            if(sale_sarttime==1)
+            // to record the start. sale_starttime itself is not re-read here.
+            if(sale_starttime==1)
             {
                 MenuPlayerprefs.instance.save_sale(0);//开始时间
             }
@@ -262,7 +261,7 @@ public class MainUI : MonoBehaviour
             curtime = System.DateTime.Now.Ticks;   
             // DateTime ticks are 100 ns, so dividing by 10^7 gives seconds. A negative gap, from a
             // clock moved back, is clamped to 0.
-            intersec = (int)((curtime - sale_sarttime)/ 10000000);  //得到相差的秒数
+            intersec = (int)((curtime - sale_starttime)/ TimeSpan.TicksPerSecond);  //得到相差的秒数
             if(intersec<0)
             {
                intersec = 0;
@@ -346,7 +345,7 @@ public class MainUI : MonoBehaviour
        // full stars and then one half star.
        int total = (int)(MenuDataController.instance.PlaneData[CurPlane].star*10);
        int bigstar = total/10;
-       bool flag = (total%10) ==0 ?false:true;
+       bool half = total%10 != 0;
        for(int i = 0; i< forstars.Length;i++)
        {
            if(i<bigstar)
@@ -354,7 +353,7 @@ public class MainUI : MonoBehaviour
                forstars[i].spriteName = "JS_xing2";
                forstars[i].enabled = true;
            }
-           else if(i == bigstar && flag==true)
+           else if(i == bigstar && half)
            {
                forstars[i].spriteName = "JS_banXing";
                forstars[i].enabled = true;

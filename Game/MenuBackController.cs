@@ -153,7 +153,7 @@ public class MenuBackController : MonoBehaviour {
         }
     }
 
-    public void StroeGoFun()
+    public void StoreGoFun()
     {
         if(curstate != MenuUIState.garageui)
         {

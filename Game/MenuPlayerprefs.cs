@@ -107,7 +107,7 @@ public class MenuPlayerprefs : MonoBehaviour
 	private bool dailyflag=false;
 	private bool achiflag=false;
 	private bool storeflag=false;
-	private bool challgengeflag=false;
+	private bool challengeflag=false;
 	private bool alllevelflag=false;
 
     //不可删除玩家升级经验值
@@ -222,7 +222,7 @@ public class MenuPlayerprefs : MonoBehaviour
             unlock_long(1);
             AddEnergy(60);
             AddMoney(6000);
-            AddDiamod(130);
+            AddDiamond(130);
             save_plane_lock(2);
             if (curgamelevel >= 17)
                 save_sale(2);
@@ -784,11 +784,11 @@ public class MenuPlayerprefs : MonoBehaviour
 	}
 	public void readChallenge()
 	{
-		if(challgengeflag)
+		if(challengeflag)
 			return;
 		
-		challgengeflag=true;
-		for(int i=0;i<4;i++)
+		challengeflag=true;
+		for(int i=0;i<DS_Challenge.Length;i++)
 		{
 			// With no stored value, the time is an empty string, and the count of tries defaults
 			// to 3.
@@ -816,7 +816,7 @@ public class MenuPlayerprefs : MonoBehaviour
 		MenuUIController.instance.uplineui.infoUpdate(late);
 	}
 	//提高钻石
-	public void AddDiamod(int num,bool late=false)
+	public void AddDiamond(int num,bool late=false)
 	{
 		alldiamond=alldiamond+num;
 		PlayerPrefs.SetInt("diamond",alldiamond);
@@ -1189,7 +1189,7 @@ public class MenuPlayerprefs : MonoBehaviour
 		{
 			if(islostfocus)
 			{
-				Platform.cancleAllNotification();
+				Platform.cancelAllNotification();
 			}
 		}
 		else
@@ -1221,7 +1221,7 @@ public class MenuPlayerprefs : MonoBehaviour
     public void VideoCallBackGem()
     {
         Debug.Log("JDOE-----VideoCallBackGem");
-        AddDiamod(5);
+        AddDiamond(5);
         Adunion4Unity.Instance.ShowVideoRewardDlg(5, false);
 
     }

@@ -43,7 +43,7 @@ public class Platform : MonoBehaviour
 					}
 					else if (i < 12)
 					{
-						MenuPlayerprefs.instance.AddDiamod(coinCount[i], false);
+						MenuPlayerprefs.instance.AddDiamond(coinCount[i], false);
 					}
 					else
 					{
@@ -340,15 +340,15 @@ public class Platform : MonoBehaviour
 	 * 本地通知
 	 */
 
-	public static void setNotification(int nt, int hasGetReward, long delay, string message)
+	public static void setNotification(int id, int hasGetReward, long delay, string message)
 	{
 		if (currentActivity != null)
 		{
-			currentActivity.Call("internalSetNotification", new object[] { nt, hasGetReward, delay, "Sky Fighters", message });
+			currentActivity.Call("internalSetNotification", new object[] { id, hasGetReward, delay, "Sky Fighters", message });
 		}
 	}
 
-	public static void cancleNotification(int id)
+	public static void cancelNotification(int id)
 	{
 		if (currentActivity != null)
 		{
@@ -356,13 +356,13 @@ public class Platform : MonoBehaviour
 		}
 	}
 
-	public static void cancleAllNotification()
+	public static void cancelAllNotification()
 	{
 		if (currentActivity != null)
 		{
 			for (int i = 0; i < 7; ++i)
 			{
-				cancleNotification(i);
+				cancelNotification(i);
 			}
 		}
 	}
@@ -398,13 +398,13 @@ public class Platform : MonoBehaviour
 		if (currentActivity != null)
 			currentActivity.Call ("flurryEvent_ffa", new object[] { rank });
 	}
-	public static void flurryEvent_sur(int ww) {
+	public static void flurryEvent_sur(int wave) {
 		if (currentActivity != null)
-			currentActivity.Call ("flurryEvent_sur", new object[] { ww });
+			currentActivity.Call ("flurryEvent_sur", new object[] { wave });
 	}
-	public static void flurryEvent_plane(int ww) {
+	public static void flurryEvent_plane(int planeid) {
 		if (currentActivity != null)
-			currentActivity.Call ("flurryEvent_plane", new object[] { ww });
+			currentActivity.Call ("flurryEvent_plane", new object[] { planeid });
 	}
 	public static void flurryEvent_store(int type, int weaponid, int even) {
 		if (currentActivity != null)

@@ -126,25 +126,25 @@ public partial class ResultUIFFA : MonoBehaviour {
     }
 
     public void rewardShow() {
-        challdata =  DataController.instance.ffadata[GlobalInf.chanllenge_mode].challdata;
+        challdata =  DataController.instance.ffadata[GlobalInf.challenge_mode].challdata;
         // resultratio is read by rank, and every rank from fifth place down shares index 4.
         if (ranknum > 4) {
             ranknum = 4;
         }
         float ratio = DataController.instance.resultratio[ranknum];
-        // Fraction of the 300-second match already played, assuming TimeCal counts down from 300.
+        // Fraction of the 300-second match already played; TimeCal counts down from 300.
         // With TimeCal = 120 this is 0.6, so exp 100 at ratio 1.0 gives 60.
         float alivetime = (300f - TasksController.instance.freeforall.TimeCal) / 300f;
         int exptmp = (int)(challdata.exp * ratio * alivetime);
         int dimtmp = (int)(challdata.diamond * ratio * alivetime);
         int cointmp = (int)(challdata.money * ratio * alivetime);
-        float alivetime2 = 300f - TasksController.instance.freeforall.TimeCal;
-        if (alivetime2 < 60) {
-            Platform.flurryEvent_challenge(4, GlobalInf.chanllenge_mode, 1);
-        } else if (alivetime2 < 180) {
-            Platform.flurryEvent_challenge(4, GlobalInf.chanllenge_mode, 2);
+        float alivesec = 300f - TasksController.instance.freeforall.TimeCal;
+        if (alivesec < 60) {
+            Platform.flurryEvent_challenge(4, GlobalInf.challenge_mode, 1);
+        } else if (alivesec < 180) {
+            Platform.flurryEvent_challenge(4, GlobalInf.challenge_mode, 2);
         } else {
-            Platform.flurryEvent_challenge(4, GlobalInf.chanllenge_mode, 3);
+            Platform.flurryEvent_challenge(4, GlobalInf.challenge_mode, 3);
         }
         // Each reward is at least 1, even when the match ends early or the ratio is zero.
         if (exptmp <= 0) {
@@ -265,14 +265,14 @@ public partial class ResultUIFFA : MonoBehaviour {
 				nextrankflag.SetDimensions(56,48);
 			}
 		}
-		showrankeui (data.level);
+		showrankui (data.level);
 	}
 	
 	/// <summary>
 	/// Shows the rank-up popup at most once: the first level seen is the baseline, and only
 	/// reaching exactly baseline+1 triggers it.
 	/// </summary>
-	public void showrankeui(int level)
+	public void showrankui(int level)
 	{
 		if(poprankui)
 		{

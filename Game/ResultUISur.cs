@@ -65,8 +65,8 @@ public partial class ResultUISur : MonoBehaviour {
 			finishwave = TasksController.instance.curwave;
 		}
 
-		wavelabel.text ="" + ((TasksController.instance.curwave)+1);
-		bestlabel.text ="" + GamePlayerprefs.instance.readsurbestwave(GlobalInf.chanllenge_mode);
+		wavelabel.text ="" + (TasksController.instance.curwave+1);
+		bestlabel.text ="" + GamePlayerprefs.instance.readsurbestwave(GlobalInf.challenge_mode);
 			
 		
 		
@@ -91,7 +91,7 @@ public partial class ResultUISur : MonoBehaviour {
 
 		// Each challenge mode (0-2) has its own wave achievement id (11-13); any other mode
 		// records none.
-		switch (GlobalInf.chanllenge_mode)
+		switch (GlobalInf.challenge_mode)
 		{
 		case 0:
 			GamePlayerprefs.instance.saveitemachi(11,TasksController.instance.curwave+1);
@@ -108,16 +108,16 @@ public partial class ResultUISur : MonoBehaviour {
 
 	public void rewardShow()
 	{
-		cursurdata = DataController.instance.surdata[GlobalInf.chanllenge_mode];
+		cursurdata = DataController.instance.surdata[GlobalInf.challenge_mode];
 
 		// Used only to choose the analytics bucket: under 60 s, under 180 s, or longer.
-		float alivetime2 = 300f - TasksController.instance.survivalchanllenge.TimeCal;
-		if (alivetime2 < 60) {
-			Platform.flurryEvent_challenge(1, GlobalInf.chanllenge_mode, 1);
-		} else if (alivetime2 < 180) {
-			Platform.flurryEvent_challenge(1, GlobalInf.chanllenge_mode, 2);
+		float alivesec = 300f - TasksController.instance.survivalchallenge.TimeCal;
+		if (alivesec < 60) {
+			Platform.flurryEvent_challenge(1, GlobalInf.challenge_mode, 1);
+		} else if (alivesec < 180) {
+			Platform.flurryEvent_challenge(1, GlobalInf.challenge_mode, 2);
 		} else {
-			Platform.flurryEvent_challenge(1, GlobalInf.chanllenge_mode, 3);
+			Platform.flurryEvent_challenge(1, GlobalInf.challenge_mode, 3);
 		}
 
 		curexp = GamePlayerprefs.instance.allexp;
@@ -163,11 +163,10 @@ public partial class ResultUISur : MonoBehaviour {
 		GamePlayerprefs.instance.add_diamond(cursurdata.gemlist[finishwave]);
 		
 		// The best wave is passed every time; whether it is stored is decided by setsurbestwave.
-		GamePlayerprefs.instance.setsurbestwave(GlobalInf.chanllenge_mode,TasksController.instance.curwave+1);
-        int temp_diamond = cursurdata.gemlist[finishwave];
+		GamePlayerprefs.instance.setsurbestwave(GlobalInf.challenge_mode,TasksController.instance.curwave+1);
 		Platform.flurryEvent_sur(TasksController.instance.curwave+1);
         coins = tmpmoney;
-        diamonds = temp_diamond;
+        diamonds = cursurdata.gemlist[finishwave];
 	}
 	
 	public void expshow(int expnum)
@@ -207,10 +206,10 @@ public partial class ResultUISur : MonoBehaviour {
 				nextrankflag.SetDimensions(56,48);
 			}
 		}
-		showrankeui (data.level);
+		showrankui (data.level);
 	}
 	
-	public void showrankeui(int level)
+	public void showrankui(int level)
 	{
 		if(poprankui)
 		{

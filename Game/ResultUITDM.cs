@@ -128,13 +128,13 @@ public partial class ResultUITDM : MonoBehaviour {
 			falsename.enabled = false;
 			NGUITools.SetActive(titlename,true);
 			iswin = true;
-			Platform.flurryEvent_challenge(2, GlobalInf.chanllenge_mode, 4);
-			MonoInstance<AudioController>.instance.play(AudioType.UI_gameover_suc);
+			Platform.flurryEvent_challenge(2, GlobalInf.challenge_mode, 4);
+			AudioController.instance.play(AudioType.UI_gameover_suc);
 		} else {
 			falsename.enabled = true;
 			NGUITools.SetActive(titlename,false);
 			iswin = false;
-			Platform.flurryEvent_challenge(2, GlobalInf.chanllenge_mode, 5);
+			Platform.flurryEvent_challenge(2, GlobalInf.challenge_mode, 5);
 		}
 		rewardShow();
 		saveAchi();
@@ -151,18 +151,18 @@ public partial class ResultUITDM : MonoBehaviour {
 	}
 
 	public void rewardShow() {
-		challdata =  DataController.instance.tdmdata[GlobalInf.chanllenge_mode].challdata;
+		challdata =  DataController.instance.tdmdata[GlobalInf.challenge_mode].challdata;
 		float ratio = DataController.instance.resultratio[ranknum];
 
 		float alivetime = (300f - TasksController.instance.teamdeathmatch.TimeCal) / 300f;
 
-		float alivetime2 = 300f - TasksController.instance.teamdeathmatch.TimeCal;
-		if (alivetime2 < 60) {
-			Platform.flurryEvent_challenge(2, GlobalInf.chanllenge_mode, 1);
-		} else if (alivetime2 < 180) {
-			Platform.flurryEvent_challenge(2, GlobalInf.chanllenge_mode, 2);
+		float alivesec = 300f - TasksController.instance.teamdeathmatch.TimeCal;
+		if (alivesec < 60) {
+			Platform.flurryEvent_challenge(2, GlobalInf.challenge_mode, 1);
+		} else if (alivesec < 180) {
+			Platform.flurryEvent_challenge(2, GlobalInf.challenge_mode, 2);
 		} else {
-			Platform.flurryEvent_challenge(2, GlobalInf.chanllenge_mode, 3);
+			Platform.flurryEvent_challenge(2, GlobalInf.challenge_mode, 3);
 		}
 		// A win pays exp, coins, a diamond and a chance at a piece. A loss pays falseexp and
 		// falsemoney only, and hides the diamond and piece slots.
@@ -321,10 +321,10 @@ public partial class ResultUITDM : MonoBehaviour {
 				nextrankflag.SetDimensions(56,48);
 			}
 		}
-		showrankeui (data.level);
+		showrankui (data.level);
 	}
 	
-	public void showrankeui(int level)
+	public void showrankui(int level)
 	{
 		if(poprankui)
 		{

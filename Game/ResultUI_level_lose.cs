@@ -186,7 +186,7 @@ public class ResultUI_level_lose : MonoBehaviour {
 			}
 		}
 		
-		showrankeui(tempexp.level);
+		showrankui(tempexp.level);
 	}
 	
 	private bool poprankui = false;
@@ -197,7 +197,7 @@ public class ResultUI_level_lose : MonoBehaviour {
 	/// Opens the rank popup once, when the animated level first reaches one above the level seen on
 	/// the first call. It is suppressed while the guide is shown.
 	/// </summary>
-	public void showrankeui(int level){
+	public void showrankui(int level){
 		if(poprankui||isshowguide)
 			return;
 		

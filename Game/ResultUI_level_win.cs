@@ -45,7 +45,7 @@ public class ResultUI_level_win : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		instant = this;
+		instance = this;
 		mainbtn.onClick = OnClickmainBtn;
 		nextbtn.onClick = OnClicknextBtn;
 		rateyesbtn.onClick = OnClickrateyesBtn;
@@ -70,7 +70,7 @@ public class ResultUI_level_win : MonoBehaviour {
 		}
 	}
 	
-	public static ResultUI_level_win instant;
+	public static ResultUI_level_win instance;
 	
 	/// <summary>
 	/// True for each star still waiting to be revealed. Both starstep and ShowStar clear the flag,
@@ -289,9 +289,9 @@ public class ResultUI_level_win : MonoBehaviour {
 					// stored list.
 					GamePlayerprefs.instance.readpiece();
 					
-					PieceData gad = DataController.instance.Getpiece(curgamelevel_info.dropitem[i].dropid);
-					getpiece[i].enable(gad,1);
-					GamePlayerprefs.instance.addpiece(gad.id,1);
+					PieceData tmppiece = DataController.instance.Getpiece(curgamelevel_info.dropitem[i].dropid);
+					getpiece[i].enable(tmppiece,1);
+					GamePlayerprefs.instance.addpiece(tmppiece.id,1);
 					dropnum++;
 				}else{
 					NGUITools.SetActive(getobj[i],false);
@@ -358,10 +358,10 @@ public class ResultUI_level_win : MonoBehaviour {
 			}
 		}
 		
-		showrankeui(tempexp.level);
+		showrankui(tempexp.level);
 	}
 	
-	public void showrankeui(int level){
+	public void showrankui(int level){
 		if(poprankui || isshowrate)
 			return;
 		

@@ -6,7 +6,7 @@ public class ShowtimePoint : MonoBehaviour {
 	
 	bool isDrag;
 	
-	Vector2 dragDeta;
+	Vector2 dragDelta;
 	
 	public UIEventListener rotateAreaBtn;
 	
@@ -53,13 +53,13 @@ public class ShowtimePoint : MonoBehaviour {
 		}
 		else
 		{
-			mTrans.localRotation = Quaternion.Euler(mTrans.localEulerAngles.x,Mathf.LerpAngle(mTrans.localEulerAngles.y,mTrans.localEulerAngles.y + dragDeta.x*3,Time.deltaTime*8),mTrans.localEulerAngles.z);
+			mTrans.localRotation = Quaternion.Euler(mTrans.localEulerAngles.x,Mathf.LerpAngle(mTrans.localEulerAngles.y,mTrans.localEulerAngles.y + dragDelta.x*3,Time.deltaTime*8),mTrans.localEulerAngles.z);
 		}
 	}
 	
-	public void OnDragCam(GameObject obj, Vector2 deta)
+	public void OnDragCam(GameObject obj, Vector2 delta)
 	{
-		dragDeta = deta;
+		dragDelta = delta;
 		isDrag = true;
 	}
 	
@@ -67,7 +67,7 @@ public class ShowtimePoint : MonoBehaviour {
 	{
 		if (!press)
 		{
-			dragDeta = Vector2.zero;
+			dragDelta = Vector2.zero;
 			isDrag = false;
 		}
 	}

@@ -15,7 +15,7 @@ public class TasksController : MonoInstance<TasksController>
 	public int curwave;
 	public ModeTime freeforall = new ModeTime();
 	public ModeTime teamdeathmatch = new ModeTime();
-	public ModeTime survivalchanllenge = new ModeTime();
+	public ModeTime survivalchallenge = new ModeTime();
 	//关卡敌人全灭
 	bool levelwin;
 
@@ -28,7 +28,7 @@ public class TasksController : MonoInstance<TasksController>
 	void Start()
 	{
 		DataController data = DataController.instance;
-		int mode = GlobalInf.chanllenge_mode;
+		int mode = GlobalInf.challenge_mode;
 		switch (GlobalInf.gamemode)
 		{
 		case GlobalInf.GameMode.level:
@@ -71,7 +71,7 @@ public class TasksController : MonoInstance<TasksController>
 			}
 			break;
 		case GlobalInf.GameMode.survival:
-			survivalchanllenge.TimeCal -= Time.deltaTime;
+			survivalchallenge.TimeCal -= Time.deltaTime;
 			if (plane_smothfollow.instance.isdie)
 			{
 				gameend();
@@ -79,7 +79,7 @@ public class TasksController : MonoInstance<TasksController>
 			else if (AIPool.instance.alivenum() == 0)
 			{
 				// The reward lists have one entry a wave, so clearing the last wave ends the game.
-				int[] waves = DataController.instance.surdata[GlobalInf.chanllenge_mode].planelist;
+				int[] waves = DataController.instance.surdata[GlobalInf.challenge_mode].planelist;
 				if (curwave + 1 < waves.Length)
 				{
 					curwave++;

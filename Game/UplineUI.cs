@@ -68,6 +68,6 @@ public class UplineUI : MonoBehaviour
 
 	public void OnClickstoreBtn(GameObject btn)
 	{
-		MenuBackController.instance.StroeGoFun();
+		MenuBackController.instance.StoreGoFun();
 	}
 }

@@ -373,7 +373,7 @@ public class MenuTests
 	public void M11_SaleTimerIsTwoDaysFromFirstOpenAndKept()
 	{
 		TestWorld.Reset();
-		FieldInfo init = typeof(DoodlePreferences).GetField("initiliazed", BindingFlags.NonPublic | BindingFlags.Static);
+		FieldInfo init = typeof(DoodlePreferences).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static);
 		init.SetValue(null, false);
 		DoodlePreferences.SetOnSaleBuyCount(2);
 		long left = DoodlePreferences.GetTimeOnSaleLeft();

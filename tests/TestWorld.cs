@@ -21,7 +21,7 @@ public static class TestWorld
 		GlobalInf.gamefirst = false;
 		GlobalInf.gameover = false;
 		GlobalInf.CurrentLevel = 0;
-		GlobalInf.chanllenge_mode = 0;
+		GlobalInf.challenge_mode = 0;
 		GlobalInf.isInternalInjury = false;
 		GlobalInf.PlaneCtrlType = GlobalInf.CtrlType.joystick;
 		GlobalInf.CurrentQuality = GlobalInf.QualityKind.Middle;
