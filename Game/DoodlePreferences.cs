@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class DoodlePreferences
 {
-	public const long DAY = 10000L * 1000L * 60L * 60L * 24L;
+	public const long DAY = TimeSpan.TicksPerDay;
 	
 	public static bool isFirstOpen;
 	
@@ -15,7 +15,7 @@ public class DoodlePreferences
 
 	public static long GetTimeOnSaleLeft()
 	{
-		return (timeOnSale - DateTime.Now.Ticks) / (10000L * 1000L);
+		return (timeOnSale - DateTime.Now.Ticks) / TimeSpan.TicksPerSecond;
 	}
 
 	public static void init()

@@ -38,7 +38,7 @@ public class GamePlayerprefs : MonoInstance<GamePlayerprefs>
 		expdata data = new expdata();
 		data.allexp = all;
 		int level = 0;
-		for (int i = 0; i < 18; i++)
+		for (int i = 0; i < playerExp.Length; i++)
 		{
 			if (all - playerExp[i] >= 0)
 			{
@@ -49,7 +49,7 @@ public class GamePlayerprefs : MonoInstance<GamePlayerprefs>
 		data.level = level + 1;
 		data.name = rankname[level];
 		data.curexp = all;
-		if (level >= 18)
+		if (level >= playerExp.Length)
 		{
 			data.maxexp = 0;
 			data.nextname = null;

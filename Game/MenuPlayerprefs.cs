@@ -1038,7 +1038,7 @@ public class MenuPlayerprefs : MonoBehaviour
 		// The loop walks the 18 step costs and takes off each one the remaining exp still covers.
 		// For example, 500 exp takes off 160 and 307, leaving 33 at level 2, with rank name index
 		// 2.
-		for (int i = 0; i < 18; i++)
+		for (int i = 0; i < playerExp.Length; i++)
 		{
 			if (all - playerExp[i] >= 0)
 			{
@@ -1051,7 +1051,7 @@ public class MenuPlayerprefs : MonoBehaviour
 		exp.curexp = all;
 		// Past the last step there is no next rank, so maxexp is 0 and nextname is null. Callers
 		// must handle both.
-		if (level >= 18)
+		if (level >= playerExp.Length)
 		{
 			exp.maxexp=0;
 			exp.nextname=null;
@@ -1072,7 +1072,7 @@ public class MenuPlayerprefs : MonoBehaviour
 	{
 		int all = allexp;
 		int level = 0;
-		for (int i = 0; i < 18; i++)
+		for (int i = 0; i < playerExp.Length; i++)
 		{
 			if (all - playerExp[i] >= 0)
 			{
@@ -1081,8 +1081,8 @@ public class MenuPlayerprefs : MonoBehaviour
 			}
 		}
 		all = 0;
-		if (level >= 18)
-			level = 17;
+		if (level >= playerExp.Length)
+			level = playerExp.Length - 1;
 		for (int i = 0; i < level + 1; i++)
 		{
 			all = all + playerExp[i];

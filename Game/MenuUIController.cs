@@ -363,10 +363,10 @@ public class MenuUIController : MonoBehaviour
 		if(mp.allenergy < mp.maxenergy && mp.EnergyStartTime != "1")
 		{
 			long start = Int64.Parse(mp.EnergyStartTime);
-			int points = (int)((DateTime.Now.Ticks - start) / 10000000 / 300);
+			int points = (int)((DateTime.Now.Ticks - start) / TimeSpan.TicksPerSecond / 300);
 			if(points > 0 && !mp.recoverEnergy(points))
 			{
-				mp.SetEnergyStarttime((start + points * 300 * 10000000L).ToString());
+				mp.SetEnergyStarttime((start + points * 300 * TimeSpan.TicksPerSecond).ToString());
 			}
 		}
 		uplineui.infoUpdate(false);
