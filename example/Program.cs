@@ -73,11 +73,11 @@ public static class Program
 				PlayerLoop.Frame();
 				return null;
 			case "tilt":
-				Input.acceleration = new Vector3(F(w[1]), F(w[2]), 0);
+				Input.acceleration = new Vector3(ParseFloat(w[1]), ParseFloat(w[2]), 0);
 				PlayerLoop.Frame();
 				return null;
 			case "wait":
-				PlayerLoop.Run(F(w[1]));
+				PlayerLoop.Run(ParseFloat(w[1]));
 				return null;
 			case "screen":
 				return ScreenText();
@@ -91,7 +91,7 @@ public static class Program
 		}
 	}
 
-	static float F(string s) { return float.Parse(s, Inv); }
+	static float ParseFloat(string s) { return float.Parse(s, Inv); }
 
 	static string Event(string[] w)
 	{
@@ -106,7 +106,7 @@ public static class Program
 		else if (w[0] == "press" && l.onPress != null)
 			l.onPress(go, w[2] == "down");
 		else if (w[0] == "drag" && l.onDrag != null)
-			l.onDrag(go, new Vector2(F(w[2]), F(w[3])));
+			l.onDrag(go, new Vector2(ParseFloat(w[2]), ParseFloat(w[3])));
 		else
 			return w[1] + " does not answer " + w[0] + "\n";
 		PlayerLoop.Frame();
@@ -119,7 +119,7 @@ public static class Program
 		MenuUIController menu = MenuUIController.instance;
 		if (menu == null)
 			return "a game starts from the menu: load 0 first\n";
-		GlobalInf.GameMode mode = (GlobalInf.GameMode)Enum.Parse(typeof(GlobalInf.GameMode), w[1]);
+		GlobalInf.GameMode mode = Enum.Parse<GlobalInf.GameMode>(w[1]);
 		int index = w.Length > 2 ? int.Parse(w[2]) : 0;
 		if (menu.mainui.gameObject.active)
 			Event(new[] { "click", mode == GlobalInf.GameMode.level ? "battlebtn" : "challengebtn" });
@@ -137,9 +137,9 @@ public static class Program
 		TouchPhase phase = w[1] == "began" ? TouchPhase.Began : w[1] == "moved" ? TouchPhase.Moved : TouchPhase.Ended;
 		Touch t = new Touch();
 		t.phase = phase;
-		t.position = new Vector2(F(w[2]), F(w[3]));
+		t.position = new Vector2(ParseFloat(w[2]), ParseFloat(w[3]));
 		if (w.Length > 5)
-			t.deltaPosition = new Vector2(F(w[4]), F(w[5]));
+			t.deltaPosition = new Vector2(ParseFloat(w[4]), ParseFloat(w[5]));
 		Input.SetTouches(t);
 		PlayerLoop.Frame();
 		if (phase == TouchPhase.Ended)

@@ -71,7 +71,7 @@ public class GameFlowTests
 	}
 
 	[Fact]
-	public void G1_LoadingThenMusicIntroAndHud()
+	public void LoadingThenMusicIntroAndHud()
 	{
 		TestWorld.Reset();
 		TestWorld.Do("load 0");
@@ -92,7 +92,7 @@ public class GameFlowTests
 	}
 
 	[Fact]
-	public void G2_LevelWonShowsAndSavesRewardsStarsAndPart()
+	public void LevelWonShowsAndSavesRewardsStarsAndPart()
 	{
 		TestWorld.Reset();
 		WinLevel1WithPart();
@@ -116,7 +116,7 @@ public class GameFlowTests
 	}
 
 	[Fact]
-	public void G3_LevelLostPaysShareAndRetrySpendsEnergy()
+	public void LevelLostPaysShareAndRetrySpendsEnergy()
 	{
 		TestWorld.Reset();
 		Play("level 1");
@@ -137,7 +137,7 @@ public class GameFlowTests
 	}
 
 	[Fact]
-	public void G4_FreeForAllEndsWhenTimeRunsOutAndPaysByRank()
+	public void FreeForAllEndsWhenTimeRunsOutAndPaysByRank()
 	{
 		TestWorld.Reset();
 		Play("ffa 0");
@@ -160,7 +160,7 @@ public class GameFlowTests
 	}
 
 	[Fact]
-	public void G5_TeamWinsOnKillsAndPaysWinRewards()
+	public void TeamWinsOnKillsAndPaysWinRewards()
 	{
 		TestWorld.Reset();
 		Play("team 0");
@@ -175,7 +175,7 @@ public class GameFlowTests
 	}
 
 	[Fact]
-	public void G6_SurvivalEndsWhenPlayerDiesAndPaysByWave()
+	public void SurvivalEndsWhenPlayerDiesAndPaysByWave()
 	{
 		TestWorld.Reset();
 		Play("survival 0");
@@ -191,7 +191,7 @@ public class GameFlowTests
 	}
 
 	[Fact]
-	public void G7_RankPopupOnceAndPartPopupFromItem()
+	public void RankPopupOnceAndPartPopupFromItem()
 	{
 		TestWorld.Reset();
 		PlayerPrefs.SetInt("exp", 150);

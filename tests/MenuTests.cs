@@ -32,7 +32,7 @@ public class MenuTests
 	static bool Lit(string name) => Program.Find(name).GetComponent<UISprite>().enabled;
 
 	[Fact]
-	public void M1_MainMenuShowsPlaneRankHintsAndOpensScreens()
+	public void MainMenuShowsPlaneRankHintsAndOpensScreens()
 	{
 		TestWorld.Reset();
 		TestWorld.Load(0);
@@ -54,7 +54,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M1_HintsComeOnlyWhileTheMenuIsShowing()
+	public void HintsComeOnlyWhileTheMenuIsShowing()
 	{
 		TestWorld.Reset();
 		PlayerPrefs.SetInt("menufirst", 0);
@@ -67,7 +67,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M1_LastAndNextWrapAroundTheUnlockedPlanes()
+	public void LastAndNextWrapAroundTheUnlockedPlanes()
 	{
 		Open(("planelock2", 0), ("planelock5", 0));
 		Do("click mainui/midarea/lastbtn");
@@ -79,7 +79,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M2_SaleCountsDownAndMovesOnWhenItRunsOut()
+	public void SaleCountsDownAndMovesOnWhenItRunsOut()
 	{
 		Open();
 		Do("wait 0.6");
@@ -95,7 +95,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M2_AtLevel17TheSecondStageFollowsAndPopsUpOnce()
+	public void AtLevel17TheSecondStageFollowsAndPopsUpOnce()
 	{
 		Open(("curlevel", 17), ("saleid", 1), ("popsaleflag", 1));
 		Assert.Equal(2, Prefs.saleid);
@@ -104,7 +104,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M2_SalePurchaseGivesItsPackAndClosesTheSale()
+	public void SalePurchaseGivesItsPackAndClosesTheSale()
 	{
 		Open();
 		Do("click salebtn");
@@ -118,7 +118,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M3_HangarBuysAPlaneWithGems()
+	public void HangarBuysAPlaneWithGems()
 	{
 		Open(("exp", 500), ("diamond", 100));
 		Do("click downline/storebtn");
@@ -138,7 +138,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M3_TooFewGemsOpensTheShopAndSpendsNothing()
+	public void TooFewGemsOpensTheShopAndSpendsNothing()
 	{
 		Open(("exp", 500));
 		Do("click downline/storebtn", "click item2", "click buybtn", "click okbtn");
@@ -151,7 +151,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M3_RankTooLowShowsTheHintAndNoConfirm()
+	public void RankTooLowShowsTheHintAndNoConfirm()
 	{
 		Open(("exp", 500));
 		MenuUIController.instance.enable_garage(2);
@@ -169,7 +169,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M3_PlaneViewAndRedDots()
+	public void PlaneViewAndRedDots()
 	{
 		Open(("exp", 200));
 		Do("click downline/storebtn");
@@ -185,7 +185,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M4_PartsPopupListsSourcesAndReusesRows()
+	public void PartsPopupListsSourcesAndReusesRows()
 	{
 		Open();
 		Do("click downline/storebtn", "click item3", "click piecebtn");
@@ -204,7 +204,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M5_ExitDialogNoAndYes()
+	public void ExitDialogNoAndYes()
 	{
 		Open();
 		Do("key escape");
@@ -218,7 +218,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M6_EscapeClosesTheTopScreenAndHomeAndHangarButtonsWalkBack()
+	public void EscapeClosesTheTopScreenAndHomeAndHangarButtonsWalkBack()
 	{
 		Open(("exp", 500));
 		Do("click downline/storebtn", "click item2", "click buybtn", "click okbtn", "click hangarbtn");
@@ -241,7 +241,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M6_BeginShowOpensTheLevelListAndEnergyShop()
+	public void BeginShowOpensTheLevelListAndEnergyShop()
 	{
 		TestWorld.Reset();
 		MenuUIController.beginshow = BeginShow.level_energy;
@@ -252,7 +252,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M13_ALevelStartsWhenItsGroupIsOpenAndItsEnergyIsSpent()
+	public void ALevelStartsWhenItsGroupIsOpenAndItsEnergyIsSpent()
 	{
 		Open(("energy", 7));
 		Do("play level 6");
@@ -268,7 +268,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M14_OptionsSetSteeringAndQualityAndSurviveARestart()
+	public void OptionsSetSteeringAndQualityAndSurviveARestart()
 	{
 		Open();
 		Do("click settingbtn", "click ctrlbtn", "click qualitybtn");
@@ -284,7 +284,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M7_SavesSurviveAReloadAndEnergyAndLevelGroupsComeBack()
+	public void SavesSurviveAReloadAndEnergyAndLevelGroupsComeBack()
 	{
 		TestWorld.Reset();
 		PlayerPrefs.SetInt("exp", 200);
@@ -312,7 +312,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M7_FinishedDailyTaskLightsTheRewardHintUntilANewDay()
+	public void FinishedDailyTaskLightsTheRewardHintUntilANewDay()
 	{
 		Open(("daytask1", 3));
 		Assert.False(Lit("rewardbtn/hint"));
@@ -323,7 +323,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M8_PurchasesGrantTheirSkuAndTheStoreAnswersUnpaid()
+	public void PurchasesGrantTheirSkuAndTheStoreAnswersUnpaid()
 	{
 		Open();
 		Platform.Instance.OnPurchaseSuccess("gold_499");
@@ -341,7 +341,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M9_VideoPaysGemsOnTheMenuAndCoinsInTheHangar()
+	public void VideoPaysGemsOnTheMenuAndCoinsInTheHangar()
 	{
 		Open();
 		AdVedioCallBack.Instance.handleResult("0");
@@ -353,7 +353,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M10_DailyBonusOpensWhileTheServerAllows()
+	public void DailyBonusOpensWhileTheServerAllows()
 	{
 		Platform.IsHaveshowFakeLoadingover = false;
 		Open();
@@ -370,7 +370,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M11_SaleTimerIsTwoDaysFromFirstOpenAndKept()
+	public void SaleTimerIsTwoDaysFromFirstOpenAndKept()
 	{
 		TestWorld.Reset();
 		FieldInfo init = typeof(DoodlePreferences).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static);
@@ -385,7 +385,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void M12_MenuCamerasTurnByDragAndTouch()
+	public void MenuCamerasTurnByDragAndTouch()
 	{
 		Open(("exp", 500));
 		Transform cam = Program.Find("maincamera").transform;

@@ -41,7 +41,7 @@ public class WorldTests
 	static T[] Live<T>(MonoBehaviour pool) where T : Component => pool.GetComponentsInChildren<T>();
 
 	[Fact]
-	public void G8_EnemyPlanesTakeOffFightAndHitThePlayer()
+	public void EnemyPlanesTakeOffFightAndHitThePlayer()
 	{
 		Start();
 		TestWorld.Do("load 0");
@@ -63,7 +63,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void G9_BuildingArmsItsWeaponAndSinksWhenDestroyed_FirstGameGuides()
+	public void BuildingArmsItsWeaponAndSinksWhenDestroyedAndTheFirstGameGuides()
 	{
 		Start();
 		TestWorld.Do("load 0");
@@ -82,7 +82,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void G10_CockpitSwaysByStickNeedlesFollowDeathCameraReturns()
+	public void CockpitSwaysByStickNeedlesFollowDeathCameraReturns()
 	{
 		Start();
 		TestWorld.Do("load 0");

@@ -403,7 +403,7 @@ namespace UnityEngine
 			}
 		}
 
-		// The scene fill: blank children for the null public Component/GameObject fields (see the spec).
+		// The scene fill: blank children for the null public Component/GameObject fields.
 		public static void Fill(GameObject root)
 		{
 			foreach (GameObject g in root.Subtree())
@@ -485,7 +485,7 @@ namespace UnityEngine
 			}
 			if (original is not GameObject src)
 			{
-				var copy = (Object)original.CloneAsset();
+				var copy = original.CloneAsset();
 				copy.name = original.name + "(Clone)";
 				return copy;
 			}
