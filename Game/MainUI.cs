@@ -259,8 +259,7 @@ public class MainUI : MonoBehaviour
             }
 
             curtime = System.DateTime.Now.Ticks;   
-            // DateTime ticks are 100 ns, so dividing by 10^7 gives seconds. A negative gap, from a
-            // clock moved back, is clamped to 0.
+            // A negative gap, from a clock moved back, is clamped to 0.
             intersec = (int)((curtime - sale_starttime)/ TimeSpan.TicksPerSecond);  //得到相差的秒数
             if(intersec<0)
             {
